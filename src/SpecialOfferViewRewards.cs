@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Special Offer View that shows the offer's rewards.
+/// Images are organized by reward type, store each reward type icon as a reward setting.
+/// </summary>
+public class SpecialOfferViewRewards : SpecialOfferView {
+
+	public List<RewardTypeTextureEntry> rewardImages;
+
+	/// <summary>
+	/// Returns the sprite of the first entry whose reward type matches, or null when the list is
+	/// null or has no match.
+	/// </summary>
+	private Sprite GetImageForPurchaseKind(RewardType RewardType) {
+		if (rewardImages == null) {
+			return null;
+		}
+		foreach (RewardTypeTextureEntry item in rewardImages) {
+			if (item.rewardType == RewardType) {
+				return item.image;
+			}
+		}
+		return null;
+	}
+
+	#region Overrides
+
+	/// <summary>
+	/// Fills reward panels in order with the offer's rewards. Panels past the reward count have
+	/// their image and counter hidden.
+	/// </summary>
+	internal override void InitOfferData(SpecialOfferPopup popup, OfferData activeOffer) {
+		if (popup.rewardPanels == null) {
+			return;
+		}
+		
+		int rewardIt = 0;
+		int rewardCount = activeOffer.rewards == null ? 0 : activeOffer.rewards.Count;
+
+		int i = 0;
+		while (i < popup.rewardPanels.Count) {
+			OfferRewardEntry reward = popup.rewardPanels[i];
+			if (i >= rewardCount) {
+				HidePanels(popup.rewardPanels[i]);
+				i++;
+				continue;
+			}
+			// rewardIt moves on with each reward, so a reward with no sprite is used up while the
+			// panel index stays the same.
+			Reward data = activeOffer.rewards[rewardIt];
+			rewardIt++;
+			Sprite sprite = GetImageForPurchaseKind(data.rewardType);
+			// i is not advanced here, so the same panel takes the next reward.
+			if (sprite == null) {
+				continue;
+			}
+
+			// Image
+			if (reward.rewardImage != null) {
+				UI2DSprite image = reward.rewardImage.GetComponent<UI2DSprite>();
+				if (image != null) {
+					image.sprite2D = sprite;
+				}
+			}
+
+			// Description
+			if (reward.rewardCounter != null) {
+				UILabel counter = reward.rewardCounter.GetComponent<UILabel>();
+				if (counter != null) {
+					counter.text = RewardHelper.GetRewardAmount(data.rewardType, data.amount);
+				}
+			}
+			i++;
+		}
+	}
+
+	private void HidePanels(OfferRewardEntry row) {
+		if (row.rewardImage) {
+			NGUITools.SetActive(row.rewardImage, false);
+		}
+		if (row.rewardCounter) {
+			NGUITools.SetActive(row.rewardCounter, false);
+		}
+	}
+	#endregion
+}
+
+[Serializable]
+public class RewardTypeTextureEntry {
+	public RewardType rewardType;
+	public Sprite image;
+}
