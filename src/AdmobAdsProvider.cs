@@ -33,7 +33,7 @@ class AdmobAdsProvider : AbstractAdsProvider {
     Chartboost.CreateWithAppId(The.config.admobMediation.ChartboostAppId, The.config.admobMediation.ChartboostSecret);
     //AdProviders
     // Called when the user has been rewarded.
-    rewardBasedVideo.OnAdRewarded += (object sender, Reward reward) => {
+    rewardBasedVideo.OnAdRewarded += (object sender, GoogleMobileAds.Api.Reward reward) => {
       // The next video starts loading before the caller hears the result. The callback stays null
       // until Show has run once.
       LoadAdRequest();

@@ -9,7 +9,7 @@ class InterstitialAdmob : AbstractAdsProvider {
   public override void InitInternal(VideoAdEvent eventConfig, String place) {
     base.InitInternal(eventConfig, place);
     if (!String.IsNullOrEmpty(eventConfig.data)) {
-      The.config.adUnitId = The.config.adUnitId;
+      The.config.adUnitId = eventConfig.data;
     }
   }
 

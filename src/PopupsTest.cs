@@ -92,8 +92,8 @@ public class PopupsTest : MonoBehaviour
 
         actions.Add(typeof(SpecialOfferPopup), () => { SpecialOfferPopup.ShowPopup(activeOffer, activeOfferDuration); });
         actions.Add(typeof(WorldMapPopup), () => { WorldMapPopup.ShowPopup(Campaign.FirstCampaign); });
-        actions.Add(typeof(LevelUnlockFitsPopup), () => { LevelUnlockFitsPopup.ShowPopup(The.levelAbstract); });
-        actions.Add(typeof(LevelUnlockPopup), () => { LevelUnlockPopup.ShowPopup(The.levelAbstract); });
+        actions.Add(typeof(LevelUnlockFitsPopup), () => { LevelUnlockFitsPopup.ShowPopup(The.levelAbstract, null); });
+        actions.Add(typeof(LevelUnlockPopup), () => { LevelUnlockPopup.ShowPopup(The.levelAbstract, null, null); });
         actions.Add(typeof(CampaignUnlockPopup), () => { CampaignUnlockPopup.ShowPopup(The.levelAbstract.Campaign); });
 
         actions.Add(typeof(BuyGoldBigScreenNew), () => { BuyGoldBigScreenNew.ShowPopup(); });

@@ -131,7 +131,7 @@ public abstract class ProgressAbstract
 
 			SaveVersion = 1;
 
-			foreach (KeyValuePair<Campaign, CampaignProgress> campaignProgressPair in ProgressByCampaign)
+			foreach (KeyValuePair<Campaign, CampaignProgress> campaignProgressPair in ProgressByCampaign.ToList())
 			{
 				// Iterates over a copy because UnlockLevel may add to levelProgress during the
 				// loop.

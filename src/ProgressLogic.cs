@@ -377,7 +377,7 @@ public static class ProgressLogic
 		if (The.campaigns.GetLevelCount(campaign) == levelIndex)
 		{
 			Campaign nextCampaign = The.campaignSetup.GetNextCampaign(campaign);
-			if (nextCampaign != Campaign.None)
+			if (nextCampaign != Campaign.Undefined)
 			{
 				if (GetRequirements(nextCampaign, 1).IsEmpty())
 				{
@@ -902,6 +902,9 @@ public static class ProgressLogic
 		{
 			return;
 		}
+		LevelProgress levelProgress = GetLevelProgress(level.Campaign, level.Index);
+		levelProgress.stars = Mathf.Min(3, GetStars(level) + leftAmount);
+		levelProgress.MaxScores = Mathf.Max(levelProgress.MaxScores, (int)level.GetNeededScoreFor(levelProgress.stars));
 	}
 
 

@@ -43,7 +43,7 @@ public class SpecialOfferViewRewards : SpecialOfferView {
 		int i = 0;
 		while (i < popup.rewardPanels.Count) {
 			OfferRewardEntry reward = popup.rewardPanels[i];
-			if (i >= rewardCount) {
+			if (rewardIt >= rewardCount) {
 				HidePanels(popup.rewardPanels[i]);
 				i++;
 				continue;

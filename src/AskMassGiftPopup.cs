@@ -1,0 +1,7 @@
+public class AskMassGiftPopup : TextPopup
+{
+	public static void ShowPopup(GiftType giftType)
+	{
+		Open<AskMassGiftPopup>(Text(giftType));
+	}
+}

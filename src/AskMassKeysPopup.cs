@@ -1,0 +1,7 @@
+public class AskMassKeysPopup : TextPopup
+{
+	public static void ShowPopup(GiftType giftType)
+	{
+		Open<AskMassKeysPopup>(Text(giftType));
+	}
+}

@@ -1,0 +1,7 @@
+public class BonusPopupArtifact : TextPopup
+{
+	public static void ShowPopup(Bonus bonus)
+	{
+		Open<BonusPopupArtifact>(bonus.amount + " " + Text(bonus.kind));
+	}
+}

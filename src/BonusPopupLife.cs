@@ -1,0 +1,7 @@
+public class BonusPopupLife : TextPopup
+{
+	public static void ShowPopup(Bonus bonus)
+	{
+		Open<BonusPopupLife>(bonus.amount + " " + Text(bonus.kind));
+	}
+}

@@ -1,0 +1,7 @@
+public class BuySpellPopup : TextPopup
+{
+	public static void ShowPopup(SpellKind spellKind)
+	{
+		Open<BuySpellPopup>(Text(spellKind));
+	}
+}

@@ -1,0 +1,7 @@
+public class CampaignUnlockPopup : TextPopup
+{
+	public static void ShowPopup(Campaign campaign)
+	{
+		Open<CampaignUnlockPopup>(Text(campaign));
+	}
+}

@@ -1,0 +1,7 @@
+public static class CommonScript
+{
+	public static void SetDeviceID()
+	{
+		GlobalSetup.deviceID = DeviceUniqueIdentifier.Get();
+	}
+}

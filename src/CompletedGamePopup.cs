@@ -1,0 +1,7 @@
+public class CompletedGamePopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<CompletedGamePopup>(null);
+	}
+}

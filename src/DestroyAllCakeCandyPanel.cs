@@ -1,0 +1,5 @@
+/// <summary>
+/// The goal to clear all cake candies.
+/// </summary>
+public class DestroyAllCakeCandyPanel : DestroyAllPanel {
+}

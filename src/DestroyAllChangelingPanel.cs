@@ -1,0 +1,5 @@
+/// <summary>
+/// The goal to clear all changelings.
+/// </summary>
+public class DestroyAllChangelingPanel : DestroyAllPanel {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// The goal to clear all chocolate.
+/// </summary>
+public class DestroyAllChocolatePanel : DestroyAllPanel {
+}

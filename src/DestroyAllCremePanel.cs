@@ -1,0 +1,5 @@
+/// <summary>
+/// The goal to clear all creme.
+/// </summary>
+public class DestroyAllCremePanel : DestroyAllPanel {
+}

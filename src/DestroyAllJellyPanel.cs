@@ -1,0 +1,5 @@
+/// <summary>
+/// The goal to clear all jelly.
+/// </summary>
+public class DestroyAllJellyPanel : DestroyAllPanel {
+}

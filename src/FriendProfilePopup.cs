@@ -1,0 +1,7 @@
+public class FriendProfilePopup : TextPopup
+{
+	public static void ShowPopup(FriendInfo friend)
+	{
+		Open<FriendProfilePopup>(friend.name);
+	}
+}

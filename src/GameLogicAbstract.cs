@@ -1,0 +1,15 @@
+/// <summary>
+/// The game being played: its score.
+/// </summary>
+public abstract class GameLogicAbstract
+{
+	public pint score;
+
+	/// <summary>
+	/// The score the leaderboards get.
+	/// </summary>
+	public virtual long GetLeaderboardScores()
+	{
+		return score.GetValue();
+	}
+}

@@ -1,0 +1,7 @@
+public class GiftCardPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<GiftCardPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class GiftNotSentInvitePopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<GiftNotSentInvitePopup>(null);
+	}
+}

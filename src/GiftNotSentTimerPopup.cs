@@ -1,0 +1,7 @@
+public class GiftNotSentTimerPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<GiftNotSentTimerPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class GiftSentPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<GiftSentPopup>(null);
+	}
+}

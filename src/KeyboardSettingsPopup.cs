@@ -1,0 +1,7 @@
+public class KeyboardSettingsPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<KeyboardSettingsPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class LanguagePickerPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<LanguagePickerPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class LevelEditorPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<LevelEditorPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class LevelPausePopup : TextPopup
+{
+	public static void ShowPopup(LevelConfigAbstract level)
+	{
+		Open<LevelPausePopup>(Text(level));
+	}
+}

@@ -1,0 +1,7 @@
+public class LifeAndPremiumPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<LifeAndPremiumPopup>(null);
+	}
+}

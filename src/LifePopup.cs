@@ -1,0 +1,7 @@
+public class LifePopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<LifePopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class MailBoxPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<MailBoxPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class MenuSettingsPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<MenuSettingsPopup>(null);
+	}
+}

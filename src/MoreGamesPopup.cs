@@ -1,0 +1,7 @@
+public class MoreGamesPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<MoreGamesPopup>(null);
+	}
+}

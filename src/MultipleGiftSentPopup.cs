@@ -1,0 +1,7 @@
+public class MultipleGiftSentPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<MultipleGiftSentPopup>(null);
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The music tracks of the loaded prefab configs, by kind.
+/// </summary>
+public static class MusicManager
+{
+	private static Dictionary<MusicTrackKind, MusicConfig> tracks = new Dictionary<MusicTrackKind, MusicConfig>();
+
+	/// <summary>
+	/// A later track of the same kind replaces the earlier one; null entries are skipped.
+	/// </summary>
+	public static void AddRaw(List<MusicConfig> configs)
+	{
+		foreach (MusicConfig config in configs)
+		{
+			if (config != null) tracks[config.kind] = config;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// Marks a field kept for old prefabs, with what to use instead.
+/// </summary>
+[AttributeUsage(AttributeTargets.Field)]
+public class OutdatedAttribute : Attribute
+{
+	public readonly string message;
+
+	public OutdatedAttribute(string message)
+	{
+		this.message = message;
+	}
+}

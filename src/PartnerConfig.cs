@@ -1,0 +1,16 @@
+/// <summary>
+/// Settings of the current partner: seconds between pings and whether real-money purchases are
+/// off (they are for the cheats partner).
+/// </summary>
+public class PartnerConfig
+{
+	public PartnerKind partner;
+	public float pingDelay = 30f;
+	public bool realMoneyPurchaseDisabled;
+
+	public PartnerConfig(PartnerKind partner)
+	{
+		this.partner = partner;
+		realMoneyPurchaseDisabled = partner == PartnerKind.Cheats;
+	}
+}

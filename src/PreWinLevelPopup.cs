@@ -1,0 +1,7 @@
+public class PreWinLevelPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<PreWinLevelPopup>(null);
+	}
+}

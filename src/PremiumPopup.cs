@@ -1,0 +1,34 @@
+/// <summary>
+/// Offers the premium account; its buy button opens the purchase screen.
+/// </summary>
+public class PremiumPopup : TextPopup
+{
+	public UIButton buyButton;
+
+	public static bool PopupExists()
+	{
+		return PrefabLibrary.PopupExists(typeof(PremiumPopup));
+	}
+
+	public static void ShowPremiumAndAdsPopup()
+	{
+		Open<PremiumPopup>(null, null, p => p.SetText());
+	}
+
+	/// <summary>
+	/// The key is the class name, so NoAdsPopup shows its own text.
+	/// </summary>
+	public void SetText()
+	{
+		text.text = Localization.Get(GetType().Name);
+	}
+
+	protected override void ManualAwake()
+	{
+		EventDelegate.Set(buyButton.onClick, () =>
+		{
+			Close();
+			BuyScreenNew.ShowPopup();
+		});
+	}
+}

@@ -1,0 +1,7 @@
+public class RateGamePopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<RateGamePopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class SendGiftPopup : TextPopup
+{
+	public static void ShowPopup(FriendInfo friend)
+	{
+		Open<SendGiftPopup>(friend.name);
+	}
+}

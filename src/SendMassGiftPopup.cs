@@ -1,0 +1,7 @@
+public class SendMassGiftPopup : TextPopup
+{
+	public static void ShowPopup(GiftType giftType)
+	{
+		Open<SendMassGiftPopup>(Text(giftType));
+	}
+}

@@ -1,0 +1,7 @@
+public class SettingsPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<SettingsPopup>(null);
+	}
+}

@@ -1,0 +1,8 @@
+public enum SpellKind
+{
+	None,
+	AddMoves,
+	AddTime,
+	Hammer,
+	Shuffle
+}

@@ -1,0 +1,8 @@
+public enum UnlockState
+{
+	Locked,
+	Unlocked,
+	RequirementsMet,
+	RequirementsNotMet,
+	RequirementsMetUnlocked
+}

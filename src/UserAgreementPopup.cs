@@ -1,0 +1,7 @@
+public class UserAgreementPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<UserAgreementPopup>(null);
+	}
+}

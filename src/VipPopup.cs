@@ -1,0 +1,7 @@
+public class VipPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<VipPopup>(null);
+	}
+}

@@ -1,0 +1,7 @@
+public class WinLevelPopup : TextPopup
+{
+	public static void ShowPopup()
+	{
+		Open<WinLevelPopup>(null);
+	}
+}

@@ -1,0 +1,152 @@
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): a requested ad loads on the next frame
+// (a rewarded video without an ad unit id fails); shown, it plays to its end, the rewarded video paying
+// its reward.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	public class AdRequest
+	{
+		internal readonly string[] keywords;
+
+		private AdRequest(List<string> keywords)
+		{
+			this.keywords = keywords.ToArray();
+		}
+
+		public class Builder
+		{
+			private readonly List<string> keywords = new List<string>();
+
+			public Builder AddKeyword(string keyword)
+			{
+				keywords.Add(keyword);
+				return this;
+			}
+
+			public AdRequest Build()
+			{
+				return new AdRequest(keywords);
+			}
+		}
+	}
+
+	public class Reward : EventArgs
+	{
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+	}
+
+	public class InterstitialAd
+	{
+		private readonly string adUnitId;
+		private bool loaded;
+
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		public InterstitialAd(string adUnitId)
+		{
+			this.adUnitId = adUnitId;
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			Debug.Log("AdMob interstitial " + adUnitId + " loading, keywords: " + string.Join(",", request.keywords));
+			SdkCallbacks.Post(() =>
+			{
+				loaded = true;
+				if (OnAdLoaded != null)
+				{
+					OnAdLoaded(this, EventArgs.Empty);
+				}
+			});
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		/// <summary>
+		/// A loaded ad plays and closes on the next frame and is used up; with none loaded nothing shows.
+		/// </summary>
+		public void Show()
+		{
+			if (loaded)
+			{
+				loaded = false;
+				SdkCallbacks.Post(() =>
+				{
+					if (OnAdClosed != null)
+					{
+						OnAdClosed(this, EventArgs.Empty);
+					}
+				});
+			}
+		}
+	}
+
+	public class RewardBasedVideoAd
+	{
+		private static RewardBasedVideoAd instance;
+		private bool loaded;
+
+		public event EventHandler<Reward> OnAdRewarded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+		public static RewardBasedVideoAd Instance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					instance = new RewardBasedVideoAd();
+				}
+				return instance;
+			}
+		}
+
+		public void LoadAd(AdRequest request, string adUnitId)
+		{
+			Debug.Log("AdMob rewarded video " + adUnitId + " loading");
+			bool fail = string.IsNullOrEmpty(adUnitId);
+			SdkCallbacks.Post(() =>
+			{
+				loaded = !fail;
+				if (fail && OnAdFailedToLoad != null)
+				{
+					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
+				}
+			});
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		/// <summary>
+		/// The video plays to its end on the next frame and pays its reward; with none loaded nothing shows.
+		/// </summary>
+		public void Show()
+		{
+			if (!loaded)
+			{
+				return;
+			}
+			loaded = false;
+			SdkCallbacks.Post(() =>
+			{
+				if (OnAdRewarded != null)
+				{
+					OnAdRewarded(this, new Reward());
+				}
+			});
+		}
+	}
+}
