@@ -170,10 +170,11 @@ public class IntegrationTests : IDisposable
 		StartAndLogIn();
 		int shown = 0;
 		IntegrationCallbacks.ShowGiftsAndBonusesPopup = () => shown++;
+		// Queued in this order so that whichever pings they come by, the gifts come last.
+		server.SetSignalLevel(GlobalSetup.deviceID, 10);
 		server.QueueBonus(GlobalSetup.deviceID, "Ruby", 7);
 		server.QueueGift(GlobalSetup.deviceID, "UNLOCK_ACCEPTED", "TEST_FRIEND");
 		server.QueueGift(GlobalSetup.deviceID, "LIFE", "TEST_OTHER");
-		server.SetSignalLevel(GlobalSetup.deviceID, 10);
 		RunUntil(() => Friends.GiftCount() == 2);
 
 		Bonus bonus = Assert.Single(Auth.loginData.bonuses);
