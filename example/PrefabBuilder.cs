@@ -134,7 +134,7 @@ public static class PrefabBuilder
 			if (type.Assembly == game) Fill(c, new HashSet<Type>(outer) { type });
 			return c;
 		}
-		if (type.Assembly == game && type.IsClass && type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null)
+		if (type.Assembly == game && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
 		{
 			object value = Activator.CreateInstance(type);
 			Fill(value, new HashSet<Type>(outer) { type }, parent);

@@ -57,28 +57,7 @@ public static class GuiTestUtils
 	/// </summary>
 	public static void ShowGiftsAndBonusesPopup()
 	{
-		foreach (Bonus bonus in Auth.loginData.bonuses)
-		{
-			switch (bonus.kind)
-			{
-				case BonusKind.Gold: BonusPopupGold.ShowPopup(bonus); break;
-				case BonusKind.Ruby: BonusPopupRuby.ShowPopup(bonus); break;
-				case BonusKind.Life: BonusPopupLife.ShowPopup(bonus); break;
-				case BonusKind.Stars: BonusPopupStars.ShowPopup(bonus); break;
-				case BonusKind.Artifact: BonusPopupArtifact.ShowPopup(bonus); break;
-			}
-		}
-		Auth.loginData.bonuses.Clear();
-		ShowNextGift();
-	}
-
-	private static void ShowNextGift()
-	{
-		if (Friends.GiftCount() > 0)
-		{
-			GuiBase.GiftResponsePopups(Friends.GetFirstGift(), Friends.currentGifts, ShowNextGift);
-			Friends.RemoveFirstGift();
-		}
+		GlobalLogic.ShowGiftsAndBonusesPopup();
 	}
 
 	public static GameLogicAbstract GenerateRandomGameLogic()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -81,21 +80,11 @@ public class IntegrationTests : IDisposable
 		}
 	}
 
-	static void RunUntil(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done())
-		{
-			Assert.True(watch.Elapsed.TotalSeconds < 20, "timed out");
-			EngineLoop.Step();
-			System.Threading.Thread.Sleep(0);
-		}
-	}
 
 	void StartAndLogIn()
 	{
 		Integration.Init();
-		RunUntil(() => Saves.isReady && Auth.IsAuthorized() && Integration.customPrices.Count > 0);
+		TestLoop.RunUntil(() => Saves.isReady && Auth.IsAuthorized() && Integration.customPrices.Count > 0);
 	}
 
 	static UnityAdManager Ads()
@@ -112,7 +101,7 @@ public class IntegrationTests : IDisposable
 		Assert.IsType<ServerPaymentService>(The.paymentService);
 		Assert.NotEmpty(Auth.GetClientUid());
 		Assert.True(Integration.FastRefillActive());
-		RunUntil(() => Ads() != null && Ads().config.ContainsKey("WorldMapAndShop"));
+		TestLoop.RunUntil(() => Ads() != null && Ads().config.ContainsKey("WorldMapAndShop"));
 		Assert.False(Ads().config.ContainsKey("BeforeLose"));
 		CustomPrice price = Assert.Single(Integration.customPrices);
 		Assert.Equal("Rubies2Sale", price.targetProductId);
@@ -126,7 +115,7 @@ public class IntegrationTests : IDisposable
 		int failures = 0;
 		IntegrationCallbacks.OnLoginFailed = s => failures++;
 		Integration.Init();
-		RunUntil(() => Saves.isReady);
+		TestLoop.RunUntil(() => Saves.isReady);
 
 		Assert.True(Auth.isReady);
 		Assert.False(Auth.IsAuthorized());
@@ -175,7 +164,7 @@ public class IntegrationTests : IDisposable
 		server.QueueBonus(GlobalSetup.deviceID, "Ruby", 7);
 		server.QueueGift(GlobalSetup.deviceID, "UNLOCK_ACCEPTED", "TEST_FRIEND");
 		server.QueueGift(GlobalSetup.deviceID, "LIFE", "TEST_OTHER");
-		RunUntil(() => Friends.GiftCount() == 2);
+		TestLoop.RunUntil(() => Friends.GiftCount() == 2);
 
 		Bonus bonus = Assert.Single(Auth.loginData.bonuses);
 		Assert.Equal(BonusKind.Ruby, bonus.kind);
@@ -188,10 +177,10 @@ public class IntegrationTests : IDisposable
 		Assert.True(HTTP.Request.LogAllRequests);
 
 		server.overloaded = true;
-		RunUntil(() => Logged("LightMode active"));
+		TestLoop.RunUntil(() => Logged("LightMode active"));
 		server.overloaded = false;
 		float start = Time.time;
-		RunUntil(() => Logged("LightMode inactive"));
+		TestLoop.RunUntil(() => Logged("LightMode inactive"));
 		Assert.True(Time.time - start >= 600f);
 	}
 
@@ -204,7 +193,7 @@ public class IntegrationTests : IDisposable
 		{
 			Auth.currentAuth = null;
 			Integration.SwitchPaymentSystem(partner);
-			RunUntil(Auth.IsAuthorized);
+			TestLoop.RunUntil(Auth.IsAuthorized);
 			Assert.Equal(uid, Auth.GetClientUid());
 			Assert.False(Integration.EnabledLeaderboards());
 		}
@@ -227,7 +216,7 @@ public class IntegrationTests : IDisposable
 		string uid = Auth.GetClientUid();
 		Integration.SwitchPaymentSystem(PartnerKind.Cheats);
 		Auth.currentAuth = null;
-		RunUntil(() => Auth.IsAuthorized() && Integration.instance.GetComponents<PaymentServiceAbstract>().Length == 1);
+		TestLoop.RunUntil(() => Auth.IsAuthorized() && Integration.instance.GetComponents<PaymentServiceAbstract>().Length == 1);
 
 		Assert.NotEqual(uid, Auth.GetClientUid());
 		Assert.True(Auth.HasLogedInWithPartner());
@@ -286,12 +275,12 @@ public class IntegrationTests : IDisposable
 	{
 		StartAndLogIn();
 		Integration.StartCoroutine(Integration.FakeFriends());
-		RunUntil(() => Friends.friends.Count == 10);
+		TestLoop.RunUntil(() => Friends.friends.Count == 10);
 
 		Assert.All(Friends.friends, f => Assert.NotEmpty(f.friendInfoResponse.campaigns.levels[Campaign.FirstCampaign].levelScores));
 		Friends.friends = new List<FriendInfo>();
 		Integration.StartCoroutine(Integration.FakeAuth());
-		RunUntil(() => Friends.friends.Count == 10);
+		TestLoop.RunUntil(() => Friends.friends.Count == 10);
 	}
 
 	[Fact]
@@ -316,7 +305,7 @@ public class IntegrationTests : IDisposable
 		WWWRequest answer = null;
 		Auth.currentAuth.session = "expired";
 		Server.SendPostRequest(GetStarsRequest.GetGetStarsRequest(), r => answer = r);
-		RunUntil(() => answer != null);
+		TestLoop.RunUntil(() => answer != null);
 
 		Assert.Equal("NotAuthorized", Assert.Throws<ErrorException>(() => WWWRequestEncoder.DecodeResponse(answer, GetStarsResponse.Deserialize)).error);
 		Assert.Throws<FormatException>(() => Boomlagoon.JSON.JsonObject.Deserialize("{\"_t\":\"Integration\"}"));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -47,15 +46,6 @@ public class SaveTests : IDisposable
 		return Saves.LoadSave(false);
 	}
 
-	static void RunUntil(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done())
-		{
-			Assert.True(watch.Elapsed.TotalSeconds < 20, "timed out");
-			EngineLoop.Step();
-		}
-	}
 
 	[Fact]
 	public void ASaveIsKeptAndReadBackWithItsProgress()
@@ -115,13 +105,13 @@ public class SaveTests : IDisposable
 			Server.SetInstance(host.AddComponent<Server>());
 			ServerPaymentService login = host.AddComponent<ServerPaymentService>();
 			login.StartCoroutine(login.RequestAuthCoroutine(new AuthRequest("stars", "device")));
-			RunUntil(Auth.IsAuthorized);
+			TestLoop.RunUntil(Auth.IsAuthorized);
 			bool reported = false;
 			login.StartCoroutine(Server.instance.SendPostRequestCoroutine(new LevelWinRequest { campaign = First, level = 1, scores = 1500, stars = 3 }, r => reported = true));
-			RunUntil(() => reported);
+			TestLoop.RunUntil(() => reported);
 
 			ProgressAbstract loaded = Reload(1, 1, 1500, 2, 2500);
-			RunUntil(() => loaded.SaveVersion == 2);
+			TestLoop.RunUntil(() => loaded.SaveVersion == 2);
 			Assert.Equal(3, loaded.GetCampaignProgress(First).levelProgress[1].stars);
 			Assert.Equal(2, loaded.GetCampaignProgress(First).levelProgress[2].stars);
 		}
