@@ -1,9 +1,7 @@
-using Boomlagoon.JSON;
-
 /// <summary>
 /// Base of every message the game's Server client posts; Server adds the session of the current
 /// login when it sends one.
 /// </summary>
-public abstract class AbstractRequest : JsonObject
+public abstract class AbstractRequest
 {
 }

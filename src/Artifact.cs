@@ -2,8 +2,7 @@ public enum ArtifactKind
 {
 	None,
 	DoubleGold,
-	ExtraMoves,
-	ExtraTime
+	ExtraMoves
 }
 
 /// <summary>

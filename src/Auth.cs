@@ -1,10 +1,9 @@
-using Boomlagoon.JSON;
 using UnityEngine;
 
 /// <summary>
 /// The login to the game's server. currentAuth is the token of the current login; isReady turns
-/// true once a login attempt has ended either way. A partner login is remembered in PlayerPrefs
-/// (the authorization info), so the next start signs in with that partner again.
+/// true once a login attempt has ended either way. The partner of a partner login is remembered in
+/// PlayerPrefs (the authorization info), so the next start signs in with that partner again.
 /// </summary>
 public static class Auth
 {
@@ -24,7 +23,7 @@ public static class Auth
 	/// </summary>
 	public static bool IsAuthEnabled()
 	{
-		return !string.IsNullOrEmpty(The.setup.LobbyServersUrl) || !string.IsNullOrEmpty(The.setup.LobbyServerAddress);
+		return !string.IsNullOrEmpty(The.config.lobbyServerAddress);
 	}
 
 	public static void SetReady()
@@ -37,13 +36,12 @@ public static class Auth
 	/// </summary>
 	public static void SetLogin(LoginData data, PartnerKind partner)
 	{
-		data.token.partner = partner;
 		loginData = data;
 		currentAuth = data.token;
 		isReady = true;
 		if (partner != PartnerKind.None)
 		{
-			PlayerPrefs.SetString(PartnerLoginKey, data.token.SerializeJson());
+			PlayerPrefs.SetInt(PartnerLoginKey, (int)partner);
 			PlayerPrefs.Save();
 		}
 
@@ -61,12 +59,11 @@ public static class Auth
 	}
 
 	/// <summary>
-	/// The remembered partner login; a token of no partner when there is none.
+	/// The remembered partner; PartnerKind.None when there is none.
 	/// </summary>
 	public static LoginToken GetAuthorizationInfo()
 	{
-		string saved = PlayerPrefs.GetString(PartnerLoginKey, string.Empty);
-		return saved.Length > 0 ? (LoginToken)JsonObject.Deserialize(saved) : new LoginToken();
+		return new LoginToken { partner = (PartnerKind)PlayerPrefs.GetInt(PartnerLoginKey) };
 	}
 
 	public static bool HasLogedInWithPartner()
@@ -79,7 +76,7 @@ public static class Auth
 	/// </summary>
 	public static bool CanLogin()
 	{
-		return !HasLogedInWithPartner() && (CanLoginWithFacebook() || CanLoginWithGoogle());
+		return !HasLogedInWithPartner();
 	}
 
 	/// <summary>

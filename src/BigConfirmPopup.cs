@@ -1,9 +1,7 @@
-using System;
-
 public class BigConfirmPopup : ConfirmPopup
 {
-	public static new void ShowPopup(string text, string confirmLabel = null, Action confirmAction = null, Action onClose = null)
+	public static void ShowPopup(string text, string confirmLabel)
 	{
-		Open<BigConfirmPopup>(text, onClose, p => p.SetConfirm(confirmLabel, confirmAction));
+		Open<BigConfirmPopup>(text, null, p => p.SetConfirm(confirmLabel, null));
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A buy button: shows the product it buys and, for an offer, the product it gives; a click runs
+/// A buy button: shows the product it buys and, for an offer, the offer's product; a click runs
 /// the action set with SetAction.
 /// </summary>
 public class BuyScreenButton : MonoBehaviour

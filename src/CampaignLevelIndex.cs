@@ -11,7 +11,7 @@ public class CampaignLevelIndex
 	/// </summary>
 	public static CampaignLevelIndex ConstructValidLevelIndex(Campaign campaign, int levelIndex)
 	{
-		if (The.campaigns.GetLevelByIndex(campaign, levelIndex, true) == null)
+		if (ProgressLogic.GetLevelConfig(campaign, levelIndex) == null)
 		{
 			return null;
 		}

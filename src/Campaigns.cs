@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The levels of each campaign, in play order, as AllLevels loads them.
@@ -36,20 +35,12 @@ public class Campaigns
 	}
 
 	/// <summary>
-	/// The level of the 1-based index, or null (with an error unless quiet).
+	/// The level of the 1-based index, or null; every caller asks quietly.
 	/// </summary>
 	public LevelConfigAbstract GetLevelByIndex(Campaign campaign, int index, bool quiet)
 	{
 		List<LevelConfigAbstract> list = Get(campaign);
-		if (index >= 1 && index <= list.Count)
-		{
-			return list[index - 1];
-		}
-		if (!quiet)
-		{
-			Debug.LogError("No level " + campaign + "-" + index);
-		}
-		return null;
+		return index >= 1 && index <= list.Count ? list[index - 1] : null;
 	}
 
 	private List<LevelConfigAbstract> Get(Campaign campaign)

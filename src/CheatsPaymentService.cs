@@ -6,6 +6,6 @@ public class CheatsPaymentService : PaymentServiceAbstract
 {
 	public override void Init(string accountId)
 	{
-		StartCoroutine(StartSession(new AuthRequest("CHEATS_" + (string.IsNullOrEmpty(accountId) ? GlobalSetup.deviceID : accountId), "cheats"), PartnerKind.Cheats));
+		StartCoroutine(StartSession(new AuthRequest("CHEATS_" + GlobalSetup.deviceID, "cheats"), PartnerKind.Cheats));
 	}
 }

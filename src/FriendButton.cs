@@ -30,7 +30,7 @@ public class FriendButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The picture is sized width x height and shows the monster's image until a photo is set.
+	/// The picture is sized width x height; ManualStart shows the monster's image on it.
 	/// </summary>
 	internal void SetFriendInfo(FriendInfo info, MonsterKind kind, int width, int height)
 	{

@@ -47,14 +47,14 @@ public static class Friends
 	/// </summary>
 	public static void StartFriendsRequest()
 	{
-		Server.SendPostRequestArray(SyncFriendsRequest.CreateSyncFriendsRequest(null), new List<AbstractRequest>(), request =>
+		Server.SendPostRequest(SyncFriendsRequest.CreateSyncFriendsRequest(null), request =>
 		{
 			GetFriendsResponse response = WWWRequestEncoder.DecodeResponse(request, GetFriendsResponse.Deserialize);
 			if (response != null && response.friends != null)
 			{
 				UpdateFriends(response.friends);
 			}
-		}, request => Debug.LogWarning("Friends request failed"));
+		});
 	}
 
 	/// <summary>

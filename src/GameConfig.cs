@@ -7,9 +7,9 @@ public enum Flag
 }
 
 /// <summary>
-/// The build's configuration, from the "config" part of settings.json: version, store and
-/// analytics ids, ad ids, flags. levelCountDict comes from the level list; lobbyServerAddress is
-/// the server in use.
+/// The build's configuration, from the "config" part of settings.json: version, store and ad ids,
+/// and analytics ids and flags when set. levelCountDict comes from the level list;
+/// lobbyServerAddress is the server in use.
 /// </summary>
 public class GameConfig
 {

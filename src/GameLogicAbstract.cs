@@ -8,7 +8,7 @@ public abstract class GameLogicAbstract
 	/// <summary>
 	/// The score the leaderboards get.
 	/// </summary>
-	public virtual long GetLeaderboardScores()
+	public long GetLeaderboardScores()
 	{
 		return score.GetValue();
 	}

@@ -8,7 +8,7 @@ public class GameSetup
 	public string LobbyServerAddress;
 	public bool fakeFriendsForced;
 	public int levelOfStatistic;
-	public int maxStars = 3;
+	public int maxStars;
 	private bool premiumAndAdsPopup;
 
 	public bool ShowPremiumAndAdsPopup()

@@ -121,7 +121,7 @@ public static class GuiTestUtils
 	}
 
 	/// <summary>
-	/// An offer of a random ruby pack for the price of another, with one to three rewards.
+	/// An offer naming two random ruby packs, with one to three rewards.
 	/// </summary>
 	public static OfferData GetRandomSpecialOffer()
 	{

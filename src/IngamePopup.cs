@@ -41,7 +41,7 @@ public abstract class IngamePopup : MonoBehaviour
 	/// <summary>
 	/// The lowest prefab version this code works with.
 	/// </summary>
-	public virtual int GetMinVersion()
+	public int GetMinVersion()
 	{
 		return 1;
 	}
@@ -69,15 +69,14 @@ public abstract class IngamePopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the popup under the popup parent and plays its opening tween (a TweenScale or
-	/// TweenAlpha on the popup), or opens it at once; AfterStartAnimation follows once the opening
-	/// has ended, never before ManualStart.
+	/// Wires the close cross and button to Close, shows the popup under the popup parent and plays
+	/// its opening tween (a TweenScale or TweenAlpha on the popup), or opens it at once;
+	/// AfterStartAnimation follows once the opening has ended, never before ManualStart.
 	/// </summary>
 	public void StartAnimation()
 	{
-		closed = false;
-		Transform parent = GuiBase.GetPopupParent().transform;
-		if (transform.parent != parent) transform.parent = parent;
+		if (CloseCross != null) EventDelegate.Set(CloseCross.onClick, Close);
+		if (CloseButton != null) EventDelegate.Set(CloseButton.onClick, Close);
 		NGUITools.SetActive(gameObject, true);
 		foreach (UIPanel panel in panels)
 		{
@@ -136,8 +135,6 @@ public abstract class IngamePopup : MonoBehaviour
 
 	private void Awake()
 	{
-		if (CloseCross != null) EventDelegate.Set(CloseCross.onClick, Close);
-		if (CloseButton != null) EventDelegate.Set(CloseButton.onClick, Close);
 		ManualAwake();
 	}
 

@@ -6,7 +6,7 @@ using System.Globalization;
 /// </summary>
 public class LanguageSetup
 {
-	public List<string> languages = new List<string> { "English" };
+	private readonly List<string> languages = new List<string> { "English" };
 
 	/// <summary>
 	/// The device's language when the game has it, else the first language.

@@ -1,16 +1,15 @@
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using LitJson;
 
 /// <summary>
 /// What the server answers to a login: the session token and the bonuses waiting for the player.
 /// </summary>
-public class LoginData : JsonObject
+public class LoginData
 {
 	public LoginToken token;
 	public List<Bonus> bonuses = new List<Bonus>();
 
-	private LoginData()
+	public LoginData()
 	{
 	}
 
@@ -21,6 +20,6 @@ public class LoginData : JsonObject
 
 	public static LoginData Deserialize(JsonData data)
 	{
-		return (LoginData)Read(data, typeof(LoginData));
+		return Utils.FromJson<LoginData>(data);
 	}
 }

@@ -1,9 +1,8 @@
-using Boomlagoon.JSON;
-
 /// <summary>
-/// The server's account id and session of a login, with the partner network it was made with.
+/// The server's account id and session of a login; as the authorization info, the partner network
+/// remembered.
 /// </summary>
-public class LoginToken : JsonObject
+public class LoginToken
 {
 	public string uid;
 	public string session;

@@ -1,11 +1,7 @@
 using UnityEngine;
 
 public enum MusicTrackKind {
-	None,
-	Menu,
-	Map,
-	Level,
-	Comix
+	None
 }
 
 /// <summary>

@@ -1,11 +1,10 @@
 using System;
 
 /// <summary>
-/// A music track of a prefab config: its kind and the clip that plays it.
+/// A music track of a prefab config, by its kind.
 /// </summary>
 [Serializable]
 public class MusicConfig
 {
 	public MusicTrackKind kind;
-	public string clip;
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Text;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -18,8 +18,8 @@ public enum PurchaseKind
 }
 
 /// <summary>
-/// A special offer: paying for originProductId gives targetProductId and the rewards; an offer
-/// with an Image shows only that picture.
+/// A special offer: the product bought (originProductId), the product it names (targetProductId)
+/// and its rewards; an offer with an Image shows only that picture.
 /// </summary>
 public class OfferData
 {
@@ -30,11 +30,6 @@ public class OfferData
 
 	public string SerializeJson()
 	{
-		StringBuilder sb = new StringBuilder("{\"originProductId\":\"" + originProductId + "\",\"targetProductId\":\"" + targetProductId + "\",\"rewards\":[");
-		for (int i = 0; i < rewards.Count; i++)
-		{
-			sb.Append(i > 0 ? "," : "").Append("{\"rewardType\":\"" + rewards[i].rewardType + "\",\"amount\":" + rewards[i].amount + "}");
-		}
-		return sb.Append("]}").ToString();
+		return JsonMapper.ToJson(this);
 	}
 }

@@ -6,10 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Field)]
 public class OutdatedAttribute : Attribute
 {
-	public readonly string message;
-
 	public OutdatedAttribute(string message)
 	{
-		this.message = message;
 	}
 }

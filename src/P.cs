@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using LitJson;
 
 /// <summary>
 /// The server's answer to a ping: bonuses and gifts queued for the player and the statistics
 /// signal level (sl, 0 for no change).
 /// </summary>
-public class P : JsonObject
+public class P
 {
 	public List<Bonus> bonuses;
 	public List<GiftResponse> gifts;
@@ -14,6 +13,6 @@ public class P : JsonObject
 
 	public static P Deserialize(JsonData data)
 	{
-		return (P)Read(data, typeof(P));
+		return Utils.FromJson<P>(data);
 	}
 }

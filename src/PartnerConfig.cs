@@ -4,13 +4,11 @@
 /// </summary>
 public class PartnerConfig
 {
-	public PartnerKind partner;
 	public float pingDelay = 30f;
 	public bool realMoneyPurchaseDisabled;
 
 	public PartnerConfig(PartnerKind partner)
 	{
-		this.partner = partner;
 		realMoneyPurchaseDisabled = partner == PartnerKind.Cheats;
 	}
 }

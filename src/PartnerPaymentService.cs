@@ -40,14 +40,7 @@ public abstract class PartnerPaymentService : PaymentServiceAbstract
 			Debug.Log(Partner + ": no partner account");
 			IntegrationCallbacks.OnLoginFailed(Partner.ToString());
 			Auth.ForgetPartnerLogin();
-			if (paymentService != null)
-			{
-				paymentService.Init(accountId);
-			}
-			else
-			{
-				Auth.SetReady();
-			}
+			paymentService.Init(accountId);
 		});
 	}
 

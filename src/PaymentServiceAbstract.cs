@@ -8,11 +8,11 @@ using UnityEngine;
 public abstract class PaymentServiceAbstract : MonoBehaviour
 {
 	/// <summary>
-	/// Starts the login, with accountId when given instead of the service's own id.
+	/// Starts the login.
 	/// </summary>
 	public abstract void Init(string accountId);
 
-	public virtual float GetAuthTimeout()
+	public float GetAuthTimeout()
 	{
 		return 10f;
 	}
@@ -98,7 +98,7 @@ public abstract class PaymentServiceAbstract : MonoBehaviour
 		Debug.LogWarning("No leaderboards with " + GetType().Name);
 	}
 
-	public virtual void ReportCampaignCompleted(Campaign campaign)
+	public void ReportCampaignCompleted(Campaign campaign)
 	{
 		StatisticCollector.SendEventHit("Campaign", campaign.ToString(), "Completed", -1);
 	}

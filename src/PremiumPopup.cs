@@ -1,10 +1,8 @@
 /// <summary>
-/// Offers the premium account; its buy button opens the purchase screen.
+/// Offers the premium account.
 /// </summary>
 public class PremiumPopup : TextPopup
 {
-	public UIButton buyButton;
-
 	public static bool PopupExists()
 	{
 		return PrefabLibrary.PopupExists(typeof(PremiumPopup));
@@ -21,14 +19,5 @@ public class PremiumPopup : TextPopup
 	public void SetText()
 	{
 		text.text = Localization.Get(GetType().Name);
-	}
-
-	protected override void ManualAwake()
-	{
-		EventDelegate.Set(buyButton.onClick, () =>
-		{
-			Close();
-			BuyScreenNew.ShowPopup();
-		});
 	}
 }

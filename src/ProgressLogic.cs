@@ -903,8 +903,7 @@ public static class ProgressLogic
 			return;
 		}
 		LevelProgress levelProgress = GetLevelProgress(level.Campaign, level.Index);
-		levelProgress.stars = Mathf.Min(3, GetStars(level) + leftAmount);
-		levelProgress.MaxScores = Mathf.Max(levelProgress.MaxScores, (int)level.GetNeededScoreFor(levelProgress.stars));
+		levelProgress.MaxScores = Mathf.Max(levelProgress.MaxScores, (int)level.GetNeededScoreFor(Mathf.Min(3, GetStars(level) + leftAmount)));
 	}
 
 

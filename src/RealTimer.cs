@@ -23,6 +23,6 @@ public class RealTimer
 	/// </summary>
 	public float GetCompletePercent()
 	{
-		return seconds <= 0 ? 1f : System.Math.Min(1f, (float)(watch.Elapsed.TotalSeconds / seconds));
+		return System.Math.Min(1f, (float)(watch.Elapsed.TotalSeconds / seconds));
 	}
 }

@@ -5,12 +5,6 @@ using System;
 /// </summary>
 [AttributeUsage(AttributeTargets.Field)]
 public class RequiredAttribute : Attribute {
-	public readonly string description;
-
-	public RequiredAttribute() {
-	}
-
-	public RequiredAttribute(string description) {
-		this.description = description;
+	public RequiredAttribute(string description = null) {
 	}
 }

@@ -8,13 +8,10 @@ public enum BonusKind
 }
 
 /// <summary>
-/// How often a kind of bonus was collected, and when last (unix seconds).
+/// The save's state of a kind of bonus; a kind with none yet gets an empty one.
 /// </summary>
 public class RewardsStatus
 {
-	public int collected;
-	public int lastCollectedAt;
-
 	public static RewardsStatus GetEmpty()
 	{
 		return new RewardsStatus();

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Boomlagoon.JSON;
 using LitJson;
 using UnityEngine;
 
@@ -31,7 +30,7 @@ public class Server : MonoBehaviour
 	public static void SendPostRequestArray(AbstractRequest request, List<AbstractRequest> items, Action<WWWRequest> onSuccess, Action<WWWRequest> onFail)
 	{
 		JsonData body = Body(request);
-		body["items"] = JsonObject.Write(items);
+		body["items"] = JsonMapper.ToObject(JsonMapper.ToJson(items));
 		Post(body, onSuccess, onFail);
 	}
 
@@ -50,7 +49,8 @@ public class Server : MonoBehaviour
 	/// </summary>
 	private static JsonData Body(AbstractRequest request)
 	{
-		JsonData body = JsonObject.Write(request);
+		JsonData body = JsonMapper.ToObject(JsonMapper.ToJson(request));
+		body["_t"] = request.GetType().Name;
 		if (Auth.currentAuth != null)
 		{
 			body["session"] = Auth.currentAuth.session;
@@ -72,7 +72,7 @@ public class Server : MonoBehaviour
 
 	private IEnumerator PostCoroutine(JsonData body, Action<WWWRequest> onDone, Action<WWWRequest> onFail)
 	{
-		string url = string.IsNullOrEmpty(The.config.lobbyServerAddress) ? The.setup.LobbyServerAddress : The.config.lobbyServerAddress;
+		string url = The.config.lobbyServerAddress;
 		string json = body.ToJson();
 		if (HTTP.Request.LogAllRequests)
 		{

@@ -5,6 +5,6 @@ public class ServerPaymentService : PaymentServiceAbstract
 {
 	public override void Init(string accountId)
 	{
-		StartCoroutine(StartSession(new AuthRequest(string.IsNullOrEmpty(accountId) ? GlobalSetup.deviceID : accountId, "device"), PartnerKind.None));
+		StartCoroutine(StartSession(new AuthRequest(GlobalSetup.deviceID, "device"), PartnerKind.None));
 	}
 }

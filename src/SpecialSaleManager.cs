@@ -1,18 +1,14 @@
-using UnityEngine;
-
 public static class SpecialSaleManager
 {
 	/// <summary>
-	/// A running sale with an offer opens the special offer popup, timed to the sale's end.
+	/// A sale that has started opens the special offer popup, timed to the sale's end (the popup
+	/// refuses a sale without an offer or time left).
 	/// </summary>
 	public static void SetConfig(SaleEvent sale)
 	{
-		if (!sale.Active() || sale.offer == null)
+		if (!sale.NotStarted())
 		{
-			Debug.Log("Sale " + sale.id + " not running or without an offer");
-			return;
+			SpecialOfferPopup.ShowPopup(sale.offer, () => (sale.startTo - Utils.UnixTimeMillis()) / 1000f);
 		}
-
-		SpecialOfferPopup.ShowPopup(sale.offer, () => (sale.startTo - Utils.UnixTimeMillis()) / 1000f);
 	}
 }

@@ -3,6 +3,5 @@ public enum SpellKind
 	None,
 	AddMoves,
 	AddTime,
-	Hammer,
-	Shuffle
+	Hammer
 }

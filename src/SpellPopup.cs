@@ -10,16 +10,16 @@ public class SpellPopup : TextPopup
 	public bool instantCast;
 
 	/// <summary>
-	/// withLevel shows the current level; the flags after castDialogAfterBuy change nothing here.
+	/// Of the callers' flags, only instantCast and castDialogAfterBuy are kept; the others change
+	/// nothing here.
 	/// </summary>
-	public static void ShowPopup(SpellKind spellKind, Action onClose = null, bool instantCast = false, bool withLevel = false, bool castDialogAfterBuy = true, params bool[] flags)
+	public static void ShowPopup(SpellKind spellKind, Action onClose = null, bool instantCast = false, bool unused = false, bool castDialogAfterBuy = true, params bool[] unusedFlags)
 	{
 		Open<SpellPopup>(null, onClose, p =>
 		{
 			p.SetSpellKind(spellKind);
 			p.instantCast = instantCast;
 			p.castDialogAfterBuy = castDialogAfterBuy;
-			if (withLevel) p.SetLevel(The.levelAbstract);
 		});
 	}
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The player's rubies, lives and bought account states, kept in PlayerPrefs. Lives refill one a
 /// period (shorter while a fast refill event runs) up to MaxLives; unlimited lives are a time
-/// in seconds during which playing costs no life.
+/// in seconds during which a won level gives no life back.
 /// </summary>
 public static class Wealth
 {
@@ -51,16 +51,11 @@ public static class Wealth
 	}
 
 	/// <summary>
-	/// Takes the amount only when there is enough; a life is free while unlimited lives last.
+	/// Takes the amount only when there is enough.
 	/// </summary>
 	public static bool Consume(WealthType type, int amount, TransactionType reason)
 	{
-		if (type == WealthType.LIVES && Get(WealthType.UNLIMITED_LIVES) > 0)
-		{
-			return true;
-		}
-
-		if (amount < 0 || Get(type) < amount)
+		if (Get(type) < amount)
 		{
 			return false;
 		}

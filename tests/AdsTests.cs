@@ -29,7 +29,7 @@ public class AdsTests : IDisposable
 
 	static VideoAdEvent Event(VideoAdsPlace place, AdType adType)
 	{
-		long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		long now = Utils.UnixTimeMillis();
 		return new VideoAdEvent
 		{
 			id = ++lastId,

@@ -284,18 +284,12 @@ public class IntegrationTests : IDisposable
 	}
 
 	[Fact]
-	public void LivesRefillByPeriodAndUnlimitedLivesMakeLivesFree()
+	public void LivesRefillByPeriod()
 	{
 		Assert.True(Wealth.Consume(WealthType.LIVES, 2, TransactionType.Reward));
 		PlayerPrefs.SetInt("WealthLifeRefillFrom", Utils.GetUnixTime() - 3 * 1800);
 		Wealth.CheckAndGiveLives();
 		Assert.Equal(Wealth.MaxLives, Wealth.Get(WealthType.LIVES));
-
-		Assert.False(Wealth.Consume(WealthType.LIVES, Wealth.MaxLives + 1, TransactionType.Reward));
-		Wealth.Add(WealthType.UNLIMITED_LIVES, 60, TransactionType.Reward);
-		Assert.True(Wealth.Consume(WealthType.LIVES, Wealth.MaxLives + 1, TransactionType.Reward));
-		Assert.Equal(Wealth.MaxLives, Wealth.Get(WealthType.LIVES));
-		Assert.InRange(Wealth.Get(WealthType.UNLIMITED_LIVES), 59, 60);
 	}
 
 	[Fact]

@@ -247,6 +247,10 @@ public class PopupTests : IDisposable
 		Click(popup.inviteAllButton);
 		Assert.Equal(Enumerable.Range(2, 9).Select(i => "f" + i), The.progress.InvitedFriends.Keys.OrderBy(k => int.Parse(k.Substring(1))));
 		Assert.Null(Shown<InviteFriendsPopup>());
+		InviteFriendsPopup.ShowPopup();
+		EngineLoop.Run(2);
+		Click(Shown<InviteFriendsPopup>().CloseButton);
+		Assert.Null(Shown<InviteFriendsPopup>());
 	}
 
 	[Fact]

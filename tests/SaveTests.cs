@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -46,21 +45,20 @@ public class SaveTests : IDisposable
 		return Saves.LoadSave(false);
 	}
 
-
 	[Fact]
 	public void ASaveIsKeptAndReadBackWithItsProgress()
 	{
 		ProgressLogic.SetLevelCompleted(First, 1, 2500);
 		The.progress.AddGold(300);
 		The.progress.InvitedFriends["f1"] = new FriendInvitation { invitedOn = DateTime.Now.Ticks };
-		ProgressLogic.AddArtifact(ArtifactKind.ExtraTime, 600);
+		ProgressLogic.AddArtifact(ArtifactKind.DoubleGold, 600);
 
 		ProgressAbstract loaded = Saves.LoadSave(false);
 		Assert.Equal(300, loaded.GetCurrentGold());
 		Assert.Equal(2500, loaded.GetCampaignProgress(First).levelProgress[1].MaxScores);
 		Assert.True(loaded.GetCampaignProgress(First).IsLevelUnlocked(2));
 		Assert.Equal(3, (int)loaded.Boosters[SpellKind.AddMoves]);
-		Assert.Equal(ArtifactKind.ExtraTime, Assert.Single(loaded.Artifacts).ArtifactKind);
+		Assert.Equal(ArtifactKind.DoubleGold, Assert.Single(loaded.Artifacts).ArtifactKind);
 		Assert.Equal("Completed: 1", loaded.GetDescription());
 		Assert.True(loaded.IsBetterThan(new Progress()));
 

@@ -224,7 +224,7 @@ public class GameServerHost
 	/// </summary>
 	private static void ReportWin(Account account, JsonData request)
 	{
-		string campaign = (string)request["campaign"];
+		string campaign = request["campaign"].ToString();
 		if (!account.wins.ContainsKey(campaign))
 		{
 			account.wins[campaign] = new Dictionary<int, int[]>();
@@ -246,7 +246,7 @@ public class GameServerHost
 	}
 
 	/// <summary>
-	/// By campaign name, by level index: the score (what 0) or the stars (what 1).
+	/// By campaign, by level index: the score (what 0) or the stars (what 1).
 	/// </summary>
 	private static JsonData Levels(Account account, int what)
 	{

@@ -6,7 +6,7 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
-	public bool oneShot;
+	private bool oneShot;
 	private readonly Callback mCallback;
 
 	private EventDelegate(Callback call)

@@ -9,7 +9,7 @@ public static class NGUITools
 	public static string clipboard { get; set; }
 
 	/// <summary>
-	/// A new empty object under parent, at its origin, on its layer.
+	/// A new empty object under parent, at its origin.
 	/// </summary>
 	public static GameObject AddChild(GameObject parent)
 	{
@@ -20,24 +20,16 @@ public static class NGUITools
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
 			go.transform.localScale = Vector3.one;
-			go.layer = parent.layer;
 		}
 		return go;
 	}
 
 	/// <summary>
-	/// A copy of prefab made under parent, keeping the prefab's local position, rotation and scale; it
-	/// takes the parent's layer.
+	/// A copy of prefab made under parent, keeping the prefab's local position, rotation and scale.
 	/// </summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		if (parent == null)
-		{
-			return Object.Instantiate(prefab);
-		}
-		GameObject go = Object.Instantiate(prefab, parent.transform, false);
-		go.layer = parent.layer;
-		return go;
+		return Object.Instantiate(prefab, parent != null ? parent.transform : null, false);
 	}
 
 	public static void SetActive(GameObject go, bool state)

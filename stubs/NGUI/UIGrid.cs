@@ -4,10 +4,6 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool animateSmoothly;
@@ -20,9 +16,8 @@ public class UIGrid : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Child i (inactive ones left out when hideInactive is set) goes to line i / maxPerLine, place
-	/// i % maxPerLine (one line when maxPerLine is 0); lines are rows for Horizontal, columns for
-	/// Vertical. The block is then moved so that its pivot point sits at the grid's origin; z is kept.
+	/// Child i (inactive ones left out when hideInactive is set) goes to x = i * cellWidth, y = 0, in one
+	/// row; with the Center pivot the row is centred on the grid's origin. z is kept.
 	/// </summary>
 	public void Reposition()
 	{
@@ -34,21 +29,10 @@ public class UIGrid : MonoBehaviour
 				list.Add(t);
 			}
 		}
-		float maxX = 0f, maxY = 0f;
+		float shift = pivot == UIWidget.Pivot.Center ? (list.Count - 1) * cellWidth * 0.5f : 0f;
 		for (int i = 0; i < list.Count; i++)
 		{
-			int line = maxPerLine > 0 ? i / maxPerLine : 0, place = maxPerLine > 0 ? i % maxPerLine : i;
-			float x = (arrangement == Arrangement.Horizontal ? place : line) * cellWidth;
-			float y = (arrangement == Arrangement.Horizontal ? line : place) * cellHeight;
-			list[i].localPosition = new Vector3(x, -y, list[i].localPosition.z);
-			maxX = Mathf.Max(maxX, x);
-			maxY = Mathf.Max(maxY, y);
-		}
-		int p = (int)pivot;
-		Vector3 shift = new Vector3(maxX * (p % 3) * 0.5f, -maxY * (p / 3) * 0.5f, 0f);
-		foreach (Transform t in list)
-		{
-			t.localPosition -= shift;
+			list[i].localPosition = new Vector3(i * cellWidth - shift, 0f, list[i].localPosition.z);
 		}
 	}
 }

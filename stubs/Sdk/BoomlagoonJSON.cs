@@ -3,7 +3,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using UnityEngine;
 
 namespace Boomlagoon.JSON
 {
@@ -21,7 +20,7 @@ namespace Boomlagoon.JSON
 		/// </summary>
 		public override string ToString()
 		{
-			return data == null ? "null" : data.ToJson();
+			return data.ToJson();
 		}
 	}
 
@@ -29,29 +28,14 @@ namespace Boomlagoon.JSON
 	{
 		private readonly List<JSONValue> values = new List<JSONValue>();
 
-		/// <summary>
-		/// Null, with an error logged, when the text is not a JSON array.
-		/// </summary>
 		public static JSONArray Parse(string text)
 		{
-			try
+			JSONArray array = new JSONArray();
+			foreach (JsonData item in (IList)JsonMapper.ToObject(text))
 			{
-				JsonData data = JsonMapper.ToObject(text);
-				if (data.IsArray)
-				{
-					JSONArray array = new JSONArray();
-					foreach (JsonData item in (IList)data)
-					{
-						array.values.Add(new JSONValue(item));
-					}
-					return array;
-				}
+				array.values.Add(new JSONValue(item));
 			}
-			catch (JsonException)
-			{
-			}
-			Debug.LogError("JSONArray: not a JSON array: " + text);
-			return null;
+			return array;
 		}
 
 		public IEnumerator<JSONValue> GetEnumerator()

@@ -1,6 +1,5 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): a requested ad loads on the next frame
-// (a rewarded video without an ad unit id fails); shown, it plays to its end, the rewarded video paying
-// its reward.
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): a requested ad loads on the next frame;
+// shown, it plays to its end, the rewarded video paying its reward.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -97,7 +96,15 @@ namespace GoogleMobileAds.Api
 		private bool loaded;
 
 		public event EventHandler<Reward> OnAdRewarded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+		/// <summary>
+		/// A load never fails here, so no handler is kept.
+		/// </summary>
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad
+		{
+			add { }
+			remove { }
+		}
 
 		public static RewardBasedVideoAd Instance
 		{
@@ -114,15 +121,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
 			Debug.Log("AdMob rewarded video " + adUnitId + " loading");
-			bool fail = string.IsNullOrEmpty(adUnitId);
-			SdkCallbacks.Post(() =>
-			{
-				loaded = !fail;
-				if (fail && OnAdFailedToLoad != null)
-				{
-					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
-				}
-			});
+			SdkCallbacks.Post(() => loaded = true);
 		}
 
 		public bool IsLoaded()

@@ -12,8 +12,7 @@ public static class JSON
 	{
 		try
 		{
-			JsonData wrapped = JsonMapper.ToObject("[" + json + "]");
-			return wrapped.Count == 1 ? Convert(wrapped[0]) : null;
+			return Convert(JsonMapper.ToObject(json));
 		}
 		catch (JsonException)
 		{

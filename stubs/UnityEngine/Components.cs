@@ -1,10 +1,10 @@
-// Stand-in for the Unity engine's Renderer, SpriteRenderer, Animator, ParticleSystem, Texture, Texture2D,
+// Stand-in for the Unity engine's SpriteRenderer, Animator, ParticleSystem, Texture, Texture2D,
 // TextureWrapMode, Sprite, Gizmos and GUI. They hold the state the scripts set and read; nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
+	public enum TextureWrapMode { Clamp }
 
 	public class Texture : Object
 	{
@@ -24,20 +24,12 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
 	}
 
-	public class Renderer : Component
+	public class SpriteRenderer : Component
 	{
 		public bool enabled = true;
-	}
-
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	/// <summary>
@@ -45,17 +37,11 @@ namespace UnityEngine
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+		readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
 		public float speed = 1;
 
-		public void SetFloat(string name, float value) => parameters[name] = value;
-		public float GetFloat(string name) => parameters.TryGetValue(name, out float v) ? v : 0;
-		public void SetInteger(string name, int value) => parameters[name] = value;
-		public int GetInteger(string name) => (int)GetFloat(name);
-		public void SetBool(string name, bool value) => parameters[name] = value ? 1 : 0;
-		public bool GetBool(string name) => GetFloat(name) != 0;
-		public void SetTrigger(string name) => SetBool(name, true);
-		public void ResetTrigger(string name) => SetBool(name, false);
+		public void SetBool(string name, bool value) => parameters[name] = value;
+		public bool GetBool(string name) => parameters.TryGetValue(name, out bool v) && v;
 	}
 
 	public class ParticleSystem : Component

@@ -12,10 +12,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; internal set; }
 	}
 
 	/// <summary>
@@ -27,27 +23,25 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Timer> invokes = new List<Timer>();
-		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> doomed = new List<Object>();
 		internal static double now;
+		static int frameCount;
 
 		internal class Timer
 		{
 			public MonoBehaviour owner;
 			public string method;
 			public double at;
-			public float rate;
 		}
 
 		public static IEnumerable<GameObject> Objects => objects.Where(g => g.transform.parent == null).ToArray();
 
 		public static void Step()
 		{
-			now += Frame * Time.timeScale;
-			Time.deltaTime = (float)(Frame * Time.timeScale);
-			Time.unscaledDeltaTime = (float)Frame;
+			now += Frame;
+			Time.deltaTime = (float)Frame;
 			Time.time = (float)now;
-			Time.realtimeSinceStartup += (float)Frame;
-			Time.frameCount++;
+			frameCount++;
 			foreach (Component c in Live().Where(c => !c.started))
 			{
 				c.started = true;
@@ -56,7 +50,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Coroutine c in coroutines.ToArray())
 			{
-				if (!c.done && c.frame != Time.frameCount && Ready(c))
+				if (!c.done && c.frame != frameCount && Ready(c))
 					Advance(c);
 			}
 			coroutines.RemoveAll(c => c.done);
@@ -64,23 +58,16 @@ namespace UnityEngine
 			{
 				if (!t.owner)
 					invokes.Remove(t);
-				else if (t.at <= now && invokes.Contains(t))
-				{
-					if (t.rate > 0)
-						t.at += t.rate;
-					else
-						invokes.Remove(t);
+				else if (t.at <= now && invokes.Remove(t))
 					Messages.Invoke(t.owner, t.method, null, true);
-				}
 			}
 			Each("LateUpdate");
 			Each("OnGUI");
 			Input.EndFrame();
-			foreach (KeyValuePair<Object, double> d in doomed.Where(d => d.Value <= now).ToArray())
-			{
-				doomed.Remove(d);
-				DestroyNow(d.Key);
-			}
+			Object[] ends = doomed.ToArray();
+			doomed.Clear();
+			foreach (Object o in ends)
+				DestroyNow(o);
 		}
 
 		public static void Run(int frames)
@@ -113,9 +100,8 @@ namespace UnityEngine
 			invokes.Clear();
 			doomed.Clear();
 			now = 0;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
-			Time.timeScale = 1;
-			Time.frameCount = 0;
+			Time.time = Time.deltaTime = 0;
+			frameCount = 0;
 			Input.Clear();
 		}
 
@@ -158,10 +144,10 @@ namespace UnityEngine
 				Refresh(t.gameObject);
 		}
 
-		internal static void DestroyLater(Object obj, float t)
+		internal static void DestroyLater(Object obj)
 		{
 			if (!(obj is null))
-				doomed.Add(new KeyValuePair<Object, double>(obj, now + t));
+				doomed.Add(obj);
 		}
 
 		/// <summary>
@@ -205,10 +191,7 @@ namespace UnityEngine
 				Messages.Invoke(c, "OnDestroy");
 			c.destroyed = true;
 			if (c is MonoBehaviour m)
-			{
 				m.StopAllCoroutines();
-				m.CancelInvoke();
-			}
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
@@ -230,7 +213,7 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return now >= c.resumeAt;
 				case Coroutine k: return k.done;
-				case CustomYieldInstruction y: return !y.keepWaiting;
+				case WWW w: return w.isDone;
 				default: return true;
 			}
 		}
@@ -246,7 +229,7 @@ namespace UnityEngine
 				c.done = true;
 				return;
 			}
-			c.frame = Time.frameCount;
+			c.frame = frameCount;
 			object y;
 			try
 			{
@@ -267,7 +250,7 @@ namespace UnityEngine
 				return;
 			if (y is WaitForSeconds w)
 				c.resumeAt = now + w.seconds;
-			else if (y is IEnumerator e && !(y is CustomYieldInstruction))
+			else if (y is IEnumerator e)
 				y = StartCoroutine(c.owner, e, null);
 			if (y is Coroutine k && !k.done)
 				k.waiter = c;
@@ -323,10 +306,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Send(IEnumerable<GameObject> targets, string name, object value, SendMessageOptions options)
+		internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
 		{
 			bool found = false;
-			foreach (MonoBehaviour c in targets.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
+			foreach (MonoBehaviour c in go.activeInHierarchy ? go.components.OfType<MonoBehaviour>().ToArray() : new MonoBehaviour[0])
 			{
 				if (!c.destroyed && Find(c.GetType(), name) != null)
 				{

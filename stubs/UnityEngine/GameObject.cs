@@ -13,9 +13,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool self = true;
 
-		public int layer { get; set; }
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 		public bool activeSelf => self;
 		public bool activeInHierarchy => !destroyed && self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -24,13 +22,11 @@ namespace UnityEngine
 		/// <summary>
 		/// The new object joins the scene at once, as a root.
 		/// </summary>
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = (Transform)Attach(typeof(Transform));
 			EngineLoop.objects.Add(this);
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		public void SetActive(bool value)
@@ -57,8 +53,8 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 }.Where(t => t != null && GetComponent(t) == null))
-					AddComponent(t);
+				if (!components.Any(r.type.IsInstanceOfType))
+					AddComponent(r.type);
 			}
 			Component c = Attach(componentType);
 			EngineLoop.Refresh(c);
@@ -68,19 +64,12 @@ namespace UnityEngine
 
 		internal IEnumerable<Component> Tree(bool includeInactive) => !includeInactive && !activeInHierarchy ? Enumerable.Empty<Component>()
 			: components.Concat(transform.children.ToArray().SelectMany(c => c.gameObject.Tree(includeInactive)));
-		IEnumerable<GameObject> Up() => transform.parent == null ? new[] { this } : transform.parent.gameObject.Up().Prepend(this);
 
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().ToArray();
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Messages.Send(new[] { this }, methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Messages.Send(Up(), methodName, value, options);
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-			=> Messages.Send(Tree(false).Select(c => c.gameObject).Distinct(), methodName, value, options);
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Messages.Send(this, methodName, value, options);
 	}
 
 	public class Component : Object
@@ -91,12 +80,10 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+		public T[] GetComponents<T>() => gameObject.components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, null, options);
 	}
 
@@ -118,7 +105,6 @@ namespace UnityEngine
 				EngineLoop.Refresh(this);
 			}
 		}
-		public bool isActiveAndEnabled => en && gameObject.activeInHierarchy;
 	}
 
 	public class Transform : Component, IEnumerable
@@ -127,11 +113,10 @@ namespace UnityEngine
 		Transform parentT;
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		internal Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Transform parent { get => parentT; set => SetParent(value, true, true); }
-		public int childCount => children.Count;
-		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
+		Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 		public Vector3 position
 		{
 			get => parentT == null ? localPosition : parentT.position + parentT.rotation * Vector3.Scale(parentT.lossyScale, localPosition);
@@ -144,9 +129,6 @@ namespace UnityEngine
 		}
 
 		static Vector3 Div(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
-
-		public void SetParent(Transform parent) => SetParent(parent, true, true);
-		public void SetParent(Transform parent, bool worldPositionStays) => SetParent(parent, worldPositionStays, true);
 
 		internal void SetParent(Transform p, bool worldPositionStays, bool refresh)
 		{
@@ -165,19 +147,17 @@ namespace UnityEngine
 				EngineLoop.Refresh(gameObject);
 		}
 
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
 		/// <summary>
 		/// Finds a child by name, or by a path of names split by '/'; inactive children count.
 		/// </summary>
-		public Transform Find(string name)
+		public Transform FindChild(string name)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
 				t = t?.children.FirstOrDefault(c => c.name == part);
 			return t;
 		}
-		public Transform FindChild(string name) => Find(name);
 	}
 }

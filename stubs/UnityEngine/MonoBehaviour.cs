@@ -1,34 +1,19 @@
-// Stand-in for the Unity engine's MonoBehaviour, Coroutine, YieldInstruction, WaitForSeconds and CustomYieldInstruction.
+// Stand-in for the Unity engine's MonoBehaviour, Coroutine and WaitForSeconds.
 using System.Collections;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	/// <summary>
-	/// A coroutine waits on it while keepWaiting is true.
-	/// </summary>
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
-
-	/// <summary>
 	/// A running coroutine: its routine, what it waits on, and the coroutine waiting for it to finish.
 	/// </summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -49,8 +34,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value = null)
 			=> EngineLoop.StartCoroutine(this, Messages.Invoke(this, methodName, value, true) as IEnumerator, methodName);
 		public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
-		public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
-		public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
 		public void StopAllCoroutines() => Stop(c => true);
 
 		void Stop(System.Func<Coroutine, bool> which)
@@ -59,14 +42,9 @@ namespace UnityEngine
 				c.done = true;
 		}
 
-		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
-			EngineLoop.invokes.Add(new EngineLoop.Timer { owner = this, method = methodName, at = EngineLoop.now + time, rate = repeatRate });
+			EngineLoop.invokes.Add(new EngineLoop.Timer { owner = this, method = methodName, at = EngineLoop.now + time });
 		}
-		public void CancelInvoke() => EngineLoop.invokes.RemoveAll(t => t.owner == (object)this);
-		public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(t => t.owner == (object)this && t.method == methodName);
-		public bool IsInvoking() => EngineLoop.invokes.Any(t => t.owner == (object)this);
-		public bool IsInvoking(string methodName) => EngineLoop.invokes.Any(t => t.owner == (object)this && t.method == methodName);
 	}
 }

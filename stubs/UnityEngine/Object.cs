@@ -8,19 +8,15 @@ using System.Reflection;
 namespace UnityEngine
 {
 	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { HideInHierarchy = 1, HideInInspector = 2 }
 
 	public class Object
 	{
-		static int nextId;
-		int id = ++nextId;
 		string objectName;
 		internal bool destroyed;
 
 		public virtual string name { get => objectName; set => objectName = value; }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => id;
-		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		/// <summary>
 		/// A destroyed object compares equal to null, as in Unity.
@@ -33,9 +29,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
-		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void Destroy(Object obj, float t) => EngineLoop.DestroyLater(obj, t);
-		public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
+		public static void Destroy(Object obj) => EngineLoop.DestroyLater(obj);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -49,30 +43,16 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		public static Object[] FindObjectsOfType(Type type) => EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 
-		public static Object Instantiate(Object original) => Clone(original, null, true);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace);
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
-
 		/// <summary>
 		/// Deep copy of the object's hierarchy: every GameObject and component is made anew, the components'
 		/// serialized fields are copied and references into the copied hierarchy point at the copy. The copy
 		/// then wakes up as new components do.
 		/// </summary>
-		static Object Clone(Object original, Transform parent, bool worldStays)
+		public static T Instantiate<T>(T original, Transform parent, bool worldStays) where T : Object
 		{
-			if (original == null)
-				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy.id = ++nextId;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+				throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject go = Build(src, map);
 			go.name = src.name + "(Clone)";
@@ -86,12 +66,12 @@ namespace UnityEngine
 			if (parent != null)
 				go.transform.SetParent(parent, worldStays, false);
 			EngineLoop.Refresh(go);
-			return (Object)map[original];
+			return (T)map[original];
 		}
 
 		static GameObject Build(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name) { layer = src.layer, hideFlags = src.hideFlags };
+			var go = new GameObject(src.name) { hideFlags = src.hideFlags };
 			go.self = src.self;
 			map[src] = go;
 			map[src.transform] = go.transform;
