@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// Builds popup prefabs as a scene would hold them: the popup component on its object, and a child
 /// object for each public field that holds a component or GameObject (the components' own such
-/// fields filled the same way), three for a list of them. Prefabs wait under an inactive holder,
+/// fields filled the same way), a blank placeholder for each Sprite or Texture2D, three for a list
+/// of them. Prefabs wait under an inactive holder,
 /// so only their copies wake up.
 /// </summary>
 public static class PrefabBuilder
@@ -23,7 +24,28 @@ public static class PrefabBuilder
 		Component popup = go.AddComponent(popupType);
 		Fill(popup, new HashSet<Type> { popupType });
 		AddPackParts(popup);
+		Wire(popup);
 		return (IngamePopup)popup;
+	}
+
+	/// <summary>
+	/// What the prefabs hold beyond a child a field: the special offer's reward panel draws on a
+	/// UI2DSprite, SmallItemPopup's cancel button closes it and holds its label, and
+	/// InviteFriendsSimplePopup leaves its invite buttons for Init to generate.
+	/// </summary>
+	private static void Wire(Component popup)
+	{
+		if (popup is SpecialOfferPopup offer) offer.rewardPanel.AddComponent<UI2DSprite>();
+		if (popup is SmallItemPopup small)
+		{
+			small.CloseButton = small.CancelButton;
+			small.CancelLabel.transform.parent = small.CancelButton.transform;
+		}
+		if (popup is InviteFriendsSimplePopup invite)
+		{
+			UnityEngine.Object.Destroy(invite.inviteButtons.gameObject);
+			invite.inviteButtons = null;
+		}
 	}
 
 	/// <summary>
@@ -124,6 +146,12 @@ public static class PrefabBuilder
 		if (type == null || type == typeof(Transform))
 		{
 			return null;
+		}
+		if (type == typeof(Texture2D) || type == typeof(Sprite))
+		{
+			// A blank placeholder for the missing art.
+			Texture2D blank = new Texture2D(1, 1) { name = name };
+			return type == typeof(Texture2D) ? blank : Sprite.Create(blank, new Rect(0, 0, 1, 1), Vector2.zero);
 		}
 		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 		{

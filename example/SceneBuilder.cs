@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the popup test screen as its scene holds it: a UI root with the PopupsTest object, its
-/// button template (a label, "Version" and "NoAutoFocus") and its right panel, and one prefab config
+/// button template (a label, "Version" and a hidden "NoAutoFocus") and its right panel, and one prefab config
 /// with a prefab of every popup class of the game.
 /// </summary>
 public static class SceneBuilder
@@ -21,7 +21,9 @@ public static class SceneBuilder
 		template.AddComponent<UIButton>();
 		NGUITools.AddChild(template).AddComponent<UILabel>().name = "Label";
 		NGUITools.AddChild(template).AddComponent<UILabel>().name = "Version";
-		NGUITools.AddChild(template).name = "NoAutoFocus";
+		GameObject noAutoFocus = NGUITools.AddChild(template);
+		noAutoFocus.name = "NoAutoFocus";
+		noAutoFocus.SetActive(false);
 
 		List<Type> popups = typeof(IngamePopup).Assembly.GetTypes()
 			.Where(t => t.IsSubclassOf(typeof(IngamePopup)) && !t.IsAbstract).OrderBy(t => t.Name).ToList();

@@ -52,6 +52,7 @@ public class CountDown : MonoBehaviour
 	{
 		if (label == null) return;
 		TimeSpan time = TimeSpan.FromSeconds((int)Math.Ceiling(left));
-		label.text = time.Hours > 0 ? time.ToString(@"h\:mm\:ss") : time.ToString(@"mm\:ss");
+		int hours = (int)time.TotalHours;
+		label.text = hours > 0 ? hours + ":" + time.ToString(@"mm\:ss") : time.ToString(@"mm\:ss");
 	}
 }

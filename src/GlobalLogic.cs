@@ -19,7 +19,8 @@ public static class GlobalLogic
 	}
 
 	/// <summary>
-	/// Shows the login data's bonuses, each once, then the received gifts one after another.
+	/// Shows the login data's bonuses, each once, and gives each of rubies, lives, gold and stars to
+	/// the player; then the received gifts one after another.
 	/// </summary>
 	public static void ShowGiftsAndBonusesPopup()
 	{
@@ -29,15 +30,19 @@ public static class GlobalLogic
 			{
 				case BonusKind.Gold:
 					BonusPopupGold.ShowPopup(bonus);
+					RewardHelper.Process(RewardType.GOLD, bonus.amount, SpellKind.None, ArtifactKind.None, 0);
 					break;
 				case BonusKind.Ruby:
 					BonusPopupRuby.ShowPopup(bonus);
+					RewardHelper.Process(RewardType.RUBIES, bonus.amount, SpellKind.None, ArtifactKind.None, 0);
 					break;
 				case BonusKind.Life:
 					BonusPopupLife.ShowPopup(bonus);
+					RewardHelper.Process(RewardType.LIFE, bonus.amount, SpellKind.None, ArtifactKind.None, 0);
 					break;
 				case BonusKind.Stars:
 					BonusPopupStars.ShowPopup(bonus);
+					RewardHelper.Process(RewardType.STARS, bonus.amount, SpellKind.None, ArtifactKind.None, 0);
 					break;
 				case BonusKind.Artifact:
 					BonusPopupArtifact.ShowPopup(bonus);

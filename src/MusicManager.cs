@@ -17,4 +17,14 @@ public static class MusicManager
 			if (config != null) tracks[config.kind] = config;
 		}
 	}
+
+	/// <summary>
+	/// Null when no config holds a track of the kind.
+	/// </summary>
+	public static MusicConfig GetTrack(MusicTrackKind kind)
+	{
+		MusicConfig config;
+		tracks.TryGetValue(kind, out config);
+		return config;
+	}
 }

@@ -50,8 +50,23 @@ public class PopupManager : MonoBehaviour
         return preloadedPopups[type];
     }
 
+    /// <summary>
+    /// Makes one hidden copy of each registered popup type under the popup parent, for
+    /// GetPreloadedPopup to reuse.
+    /// </summary>
     public static void PreloadAllPopups()
     {
+        foreach (Type type in popups.Keys.ToList())
+        {
+            if (!IsPreloaded(type))
+            {
+                IngamePopup ingamePopup = GetPreloadedPopup(type);
+                if (ingamePopup != null)
+                {
+                    preloadedPopups[type] = ingamePopup;
+                }
+            }
+        }
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using Boomlagoon.JSON;
 
 /// <summary>
 /// A special event from the server (or the built-in list), read by its "_t" type name; it runs
-/// from startFrom to startTo (Unix milliseconds).
+/// from startFrom to startTo (Unix milliseconds). An event with no end (startTo 0) never expires.
 /// </summary>
 public class SpecialEvent : JsonObject
 {
@@ -19,7 +19,7 @@ public class SpecialEvent : JsonObject
 
 	public bool Expired()
 	{
-		return Utils.UnixTimeMillis() > startTo;
+		return startTo != 0 && Utils.UnixTimeMillis() > startTo;
 	}
 
 	public bool Active()

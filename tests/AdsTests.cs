@@ -247,6 +247,13 @@ public class AdsTests : IDisposable
 			Assert.Equal(AdType.AdMobInterstitial, UnityAdManager.GetConfig(place).adType);
 			Assert.Equal(2, UnityAdManager.GetConfig(place).showPeriod);
 		}
+		UnityAdManager.TryPreloadAd(new List<VideoAdsPlace> { VideoAdsPlace.WinLevelAuto });
+		EngineLoop.Run(3);
+		bool? served = null;
+		Assert.False(UnityAdManager.ShowAd(VideoAdsPlace.WinLevelAuto, ok => served = ok));
+		Assert.True(UnityAdManager.ShowAd(VideoAdsPlace.WinLevelAuto, ok => served = ok));
+		EngineLoop.Run(3);
+		Assert.True(served);
 	}
 
 	[Fact]

@@ -180,9 +180,10 @@ public class PopupTests : IDisposable
 		EngineLoop.RunSeconds(2f);
 		Assert.Null(Shown<SpecialOfferPopup>());
 
-		end = Time.time + 60f;
+		end = Time.time + 3 * 86400f + 5 * 3600f + 1800f;
 		SpecialOfferPopup.ShowPopup(offer, () => end - Time.time);
 		EngineLoop.Run(2);
+		Assert.StartsWith("77:", Shown<SpecialOfferPopup>().remainingTimer.label.text);
 		Click(Shown<SpecialOfferPopup>().buyScreenButton);
 		Assert.Equal(new[] { "Rubies1" }, StoreSdk.purchases);
 		Assert.Contains("SpecialSale|Rubies3|BuyClick|-1", StatisticCollector.events);
@@ -405,8 +406,11 @@ public class PopupTests : IDisposable
 	[Fact]
 	public void GiftPopupsOpenOncePerTypeOneAfterAnother()
 	{
-		Register(typeof(ReceivedGiftPopup), typeof(RequestKeyPopup));
+		Register(typeof(ReceivedGiftPopup), typeof(RequestKeyPopup), typeof(BonusPopupRuby), typeof(BonusPopupGold));
+		Saves.LoadSaveOrCreateNew();
 		Auth.loginData = new LoginData(new LoginToken());
+		Auth.loginData.bonuses.Add(new Bonus { kind = BonusKind.Ruby, amount = 9 });
+		Auth.loginData.bonuses.Add(new Bonus { kind = BonusKind.Gold, amount = 250 });
 		Friends.currentGifts = new List<GiftResponse>
 		{
 			new GiftResponse { type = GiftType.LIFE, fromName = "Anna" },
@@ -419,6 +423,9 @@ public class PopupTests : IDisposable
 		Assert.Null(Shown<ReceivedGiftPopup>());
 		Assert.Equal("Clara", Shown<RequestKeyPopup>().text.text);
 		Assert.Empty(Friends.currentGifts);
+		Assert.Equal(9, Wealth.Get(WealthType.RUBIES));
+		Assert.Equal(250, The.progress.GetCurrentGold());
+		Assert.Empty(Auth.loginData.bonuses);
 	}
 
 	[Fact]
@@ -447,8 +454,10 @@ public class PopupTests : IDisposable
 	public void PreloadedPopupIsReusedWhileAliveAndDroppedOnceDestroyed()
 	{
 		Register(typeof(PaymentErrorPopup));
-		IngamePopup live = PopupManager.GetPreloadedPopup(typeof(PaymentErrorPopup));
-		Registry("preloadedPopups")[typeof(PaymentErrorPopup)] = live;
+		PopupManager.PreloadAllPopups();
+		IngamePopup live = (IngamePopup)Registry("preloadedPopups")[typeof(PaymentErrorPopup)];
+		Assert.False(live.gameObject.activeSelf);
+		Assert.Same(GuiBase.GetPopupParent(), live.transform.parent.gameObject);
 		live.onClose = () => { };
 		Assert.Same(live, PopupManager.GetPreloadedPopup(typeof(PaymentErrorPopup)));
 		Assert.Null(live.onClose);

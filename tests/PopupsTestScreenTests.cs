@@ -80,6 +80,24 @@ public class PopupsTestScreenTests : IDisposable
 		Shown().Single().Close();
 		EngineLoop.Run(2);
 
+		// The prefabs as the scene holds them: the small popup's cancel button closes it, the offer
+		// draws its image, and the simple invite popup's own button invites.
+		Assert.False(button("GiftResponsePopups").transform.FindChild("NoAutoFocus").gameObject.activeSelf);
+		Click(button("SmallItemPopup").gameObject);
+		Click(((SmallItemPopup)Shown().Single()).CancelButton.gameObject);
+		Assert.Empty(Shown());
+		Click(button("SpecialOfferPopup").gameObject);
+		SpecialOfferPopup offer = (SpecialOfferPopup)Shown().Single();
+		Assert.True(offer.rewardPanel.activeInHierarchy);
+		Assert.NotNull(offer.rewardPanel.GetComponent<UI2DSprite>().sprite2D);
+		offer.Close();
+		EngineLoop.Run(2);
+		Click(button("InviteFriendsSimplePopup").gameObject);
+		InviteFriendsSimplePopup invite = (InviteFriendsSimplePopup)Shown().Single();
+		Assert.Same(invite.inviteButton, invite.inviteButtons.inviteButton);
+		invite.Close();
+		EngineLoop.Run(2);
+
 		// Each gift popup opens the next one as it closes, until no gift is left.
 		Click(button("GiftResponsePopups").gameObject);
 		int opened = 0;

@@ -199,9 +199,14 @@ public class SceneTests : IDisposable
 	[Fact]
 	public void ComicShowsPagesFramesAndBubblesInTurnAndFinishes()
 	{
+		PrefabConfig config = PrefabBuilder.BuildConfig(new Type[0]);
+		config.MusicTracks.Add(new MusicConfig { kind = MusicTrackKind.Comix });
+		PrefabLibrary.Add(new List<PrefabConfig> { config });
+		Music.current = MusicTrackKind.None;
 		GameObject go = new GameObject("Comix");
 		go.SetActive(false);
 		Comix2048 comix = go.AddComponent<Comix2048>();
+		comix.music = MusicTrackKind.Comix;
 		Func<int, List<GameObject>> make = n => Enumerable.Range(0, n).Select(i => NGUITools.AddChild(go)).ToList();
 		comix.pages = make(3);
 		comix.frames = make(8);
@@ -211,6 +216,9 @@ public class SceneTests : IDisposable
 		EngineLoop.Step();
 		Assert.True(comix.pages[0].activeSelf);
 		Assert.False(comix.frames[0].activeSelf);
+		Assert.Equal(MusicTrackKind.Comix, Music.current);
+		Music.Play(MusicTrackKind.Level, true);
+		Assert.Equal(MusicTrackKind.Comix, Music.current);
 
 		EngineLoop.RunSeconds(14f);
 		Assert.True(comix.bubbles[1].activeSelf);
