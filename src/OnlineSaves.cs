@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Sets up the campaign save once auth has ended: the save is loaded (or made) and the game is
-/// told it is ready, which starts the ping loop; the save goes to the server as soon as the
-/// player is logged in.
+/// told it is ready, which starts the ping loop. As soon as the player is logged in, a stored save
+/// goes to the server; a new default one never overwrites the server's copy, which comes back as
+/// the player's save when the account holds one.
 /// </summary>
 public class OnlineSaves : MonoBehaviour
 {
@@ -17,19 +18,39 @@ public class OnlineSaves : MonoBehaviour
 
 	public static void Init()
 	{
-		Saves.LoadSaveOrCreateNew();
+		bool stored = Saves.LoadSaveOrCreateNew();
 		IntegrationCallbacks.OnProgressReady();
 		Integration.OnAuthorizationSuccessSaveReady();
-		instance.StartCoroutine(UploadWhenAuthorized());
+		instance.StartCoroutine(UploadWhenAuthorized(stored));
 	}
 
-	private static IEnumerator UploadWhenAuthorized()
+	private static IEnumerator UploadWhenAuthorized(bool stored)
 	{
 		while (!Auth.IsAuthorized())
 		{
 			yield return null;
 		}
 
-		Saves.SaveProgressToServer();
+		if (stored)
+		{
+			Saves.SaveProgressToServer();
+			yield break;
+		}
+
+		Server.SendPostRequest(new GetSaveRequest(), request =>
+		{
+			GetSaveResponse saved = WWWRequestEncoder.DecodeResponse(request, GetSaveResponse.Deserialize);
+			ProgressAbstract backup = Saves.ReadSave(saved == null ? null : saved.save);
+			if (backup == null)
+			{
+				Saves.SaveProgressToServer();
+				return;
+			}
+
+			Debug.Log("Save loaded from the server");
+			The.progress = backup;
+			Saves.SaveProgress();
+			IntegrationCallbacks.OnLoadFromBackup();
+		});
 	}
 }

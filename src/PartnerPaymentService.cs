@@ -45,16 +45,55 @@ public abstract class PartnerPaymentService : PaymentServiceAbstract
 	}
 
 	/// <summary>
-	/// The save made before the partner login goes to the partner account.
+	/// The save made before the partner login meets the partner account's. It goes to an account
+	/// that holds no save or the same one; a different one is offered in the merge dialog, or
+	/// without a dialog the better of the two is kept.
 	/// </summary>
 	private IEnumerator PartnerSession(string uid)
 	{
 		yield return StartCoroutine(StartSession(new AuthRequest(uid, Partner.ToString()), Partner));
 		if (Auth.IsAuthorized() && localProgress != null)
 		{
-			Debug.Log(Partner + " login: local save " + localHash + " sent to the account");
-			Saves.SaveProgressToServer();
+			Server.SendPostRequest(new GetSaveRequest(), request => Merge(WWWRequestEncoder.DecodeResponse(request, GetSaveResponse.Deserialize)));
 		}
+	}
+
+	private void Merge(GetSaveResponse account)
+	{
+		ProgressAbstract accountProgress = account == null || account.hash == localHash ? null : Saves.ReadSave(account.save);
+		if (accountProgress == null)
+		{
+			SendLocalSave();
+		}
+		else if (IntegrationCallbacks.ShowMergeDialog != null)
+		{
+			IntegrationCallbacks.ShowMergeDialog(localProgress.GetPackedNiceDescription(), accountProgress.GetPackedNiceDescription(), () => TakeAccountSave(accountProgress), SendLocalSave);
+			if (IntegrationCallbacks.UpdateMergeDialog != null)
+			{
+				IntegrationCallbacks.UpdateMergeDialog(partnerUid);
+			}
+		}
+		else if (accountProgress.IsBetterThan(localProgress))
+		{
+			TakeAccountSave(accountProgress);
+		}
+		else
+		{
+			SendLocalSave();
+		}
+	}
+
+	private void SendLocalSave()
+	{
+		Debug.Log(Partner + " login: local save " + localHash + " sent to the account");
+		Saves.SaveProgressToServer();
+	}
+
+	private void TakeAccountSave(ProgressAbstract accountProgress)
+	{
+		Debug.Log(Partner + " login: the account's save is taken");
+		The.progress = accountProgress;
+		Saves.SaveProgress();
 	}
 
 	public override string GetClientIdToDisplay()

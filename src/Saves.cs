@@ -22,9 +22,17 @@ public static class Saves
 	/// </summary>
 	public static ProgressAbstract LoadSave(bool createNew)
 	{
-		string text = PlayerPrefs.GetString(SaveKey, "");
+		ProgressAbstract progress = ReadSave(PlayerPrefs.GetString(SaveKey, ""));
+		return progress == null && createNew ? NewSave() : progress;
+	}
+
+	/// <summary>
+	/// A save's text read back and migrated; null when it is empty or unreadable.
+	/// </summary>
+	public static ProgressAbstract ReadSave(string text)
+	{
 		ProgressAbstract progress = null;
-		if (text != "")
+		if (!string.IsNullOrEmpty(text))
 		{
 			try
 			{
@@ -39,18 +47,25 @@ public static class Saves
 		{
 			progress.OnDeserialized();
 		}
-		else if (createNew)
-		{
-			progress = new Progress();
-			ProgressLogic.SetupDefaultSave(progress);
-		}
 		return progress;
 	}
 
-	public static void LoadSaveOrCreateNew()
+	private static ProgressAbstract NewSave()
 	{
-		The.progress = LoadSave(true);
+		ProgressAbstract progress = new Progress();
+		ProgressLogic.SetupDefaultSave(progress);
+		return progress;
+	}
+
+	/// <summary>
+	/// True when the stored save was read; false when a new default save was made.
+	/// </summary>
+	public static bool LoadSaveOrCreateNew()
+	{
+		ProgressAbstract stored = LoadSave(false);
+		The.progress = stored ?? NewSave();
 		isReady = true;
+		return stored != null;
 	}
 
 	public static void SaveProgress()

@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 2, 3 and 14 and the rubies exchange: Integration started on the engine loop against the
+/// Jobs 2, 3, 8 and 14 and the rubies exchange: Integration started on the engine loop against the
 /// game's server stand-in, run in-process on a free port.
 /// </summary>
 [Collection("Game")]
@@ -19,6 +19,7 @@ public class IntegrationTests : IDisposable
 	readonly List<string> log = new List<string>();
 	readonly Action<string> loginFailed = IntegrationCallbacks.OnLoginFailed;
 	readonly Action gifts = IntegrationCallbacks.ShowGiftsAndBonusesPopup;
+	readonly Action loadFromBackup = IntegrationCallbacks.OnLoadFromBackup;
 
 	public IntegrationTests()
 	{
@@ -62,6 +63,10 @@ public class IntegrationTests : IDisposable
 		The.partnerSetup.SetPartner(PartnerKind.None);
 		IntegrationCallbacks.OnLoginFailed = loginFailed;
 		IntegrationCallbacks.ShowGiftsAndBonusesPopup = gifts;
+		IntegrationCallbacks.OnLoadFromBackup = loadFromBackup;
+		IntegrationCallbacks.ShowMergeDialog = null;
+		IntegrationCallbacks.UpdateMergeDialog = null;
+		PlayGamesSdk.account = null;
 	}
 
 	void Log(string text, string stack, LogType type)
@@ -85,6 +90,33 @@ public class IntegrationTests : IDisposable
 	{
 		Integration.Init();
 		TestLoop.RunUntil(() => Saves.isReady && Auth.IsAuthorized() && Integration.customPrices.Count > 0);
+	}
+
+	/// <summary>
+	/// Stores a new local save with the first levels completed.
+	/// </summary>
+	static void StoreSaveWithLevels(int count)
+	{
+		PlayerPrefs.DeleteKey("save");
+		Saves.LoadSaveOrCreateNew();
+		Campaign campaign = ProgressLogic.GetMaxUnlockedCampaign();
+		for (int i = 1; i <= count; i++)
+		{
+			ProgressLogic.SetLevelCompleted(campaign, i, (int)ProgressLogic.GetLevelConfig(campaign, i).GetNeededScoreFor(1));
+		}
+		Saves.SaveProgress();
+	}
+
+	/// <summary>
+	/// The completed levels of the save that the server keeps for the current login.
+	/// </summary>
+	static int LevelsOnTheServer()
+	{
+		GetSaveResponse kept = null;
+		Server.SendPostRequest(new GetSaveRequest(), r => kept = WWWRequestEncoder.DecodeResponse(r, GetSaveResponse.Deserialize));
+		TestLoop.RunUntil(() => kept != null);
+		ProgressAbstract save = Saves.ReadSave(kept.save);
+		return save == null ? -1 : ProgressLogic.GetTotalCompletedLevelsCount(save);
 	}
 
 	static UnityAdManager Ads()
@@ -137,6 +169,77 @@ public class IntegrationTests : IDisposable
 		Assert.IsType<FacebookPlugin>(The.paymentService);
 		Assert.False(Auth.HasLogedInWithPartner());
 		Assert.True(Logged("Facebook: no partner account"));
+	}
+
+	[Fact]
+	public void ALostSaveComesBackFromTheServer()
+	{
+		StoreSaveWithLevels(4);
+		StartAndLogIn();
+		TestLoop.RunUntil(() => LevelsOnTheServer() == 4);
+
+		// A fresh local store on the same device.
+		string device = DeviceUniqueIdentifier.Get();
+		Integration.Deactivate();
+		EngineLoop.Reset();
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("DeviceUniqueIdentifier", device);
+		Saves.isReady = false;
+		int restored = 0;
+		IntegrationCallbacks.OnLoadFromBackup = () => restored++;
+		StartAndLogIn();
+		TestLoop.RunUntil(() => restored == 1);
+		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(The.progress));
+		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(Saves.LoadSave(false)));
+		Assert.Equal(4, LevelsOnTheServer());
+	}
+
+	[Fact]
+	public void APartnerLoginMergesTheSavesAndShowsLeaderboards()
+	{
+		StartAndLogIn();
+		PlayGamesSdk.account = "g-player";
+		Action<string, string, Action, Action> dialog = null;
+		string[] shown = null;
+		IntegrationCallbacks.ShowMergeDialog = (local, account, merge, reject) => { shown = new[] { local, account }; dialog(local, account, merge, reject); };
+		IntegrationCallbacks.UpdateMergeDialog = id => shown[0] = id;
+		Action<int> login = levels =>
+		{
+			StoreSaveWithLevels(levels);
+			Auth.currentAuth = null;
+			shown = null;
+			Integration.SwitchPaymentSystem(PartnerKind.GooglePlus);
+			TestLoop.RunUntil(Auth.IsAuthorized);
+		};
+
+		// An account with no save takes the local one.
+		login(3);
+		TestLoop.RunUntil(() => LevelsOnTheServer() == 3);
+		Assert.Null(shown);
+
+		// Another save: the merge request takes the account's.
+		dialog = (local, account, merge, reject) => merge();
+		login(1);
+		TestLoop.RunUntil(() => shown != null);
+		Assert.Equal("g-player", shown[0]);
+		Assert.EndsWith(";3", shown[1]);
+		Assert.Equal(3, ProgressLogic.GetTotalCompletedLevelsCount(Saves.LoadSave(false)));
+
+		// The reject sends the local one to the account.
+		dialog = (local, account, merge, reject) => reject();
+		login(4);
+		TestLoop.RunUntil(() => LevelsOnTheServer() == 4);
+		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(The.progress));
+
+		// Without a dialog the better save is kept.
+		IntegrationCallbacks.ShowMergeDialog = null;
+		login(2);
+		TestLoop.RunUntil(() => ProgressLogic.GetTotalCompletedLevelsCount(The.progress) == 4);
+		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(Saves.LoadSave(false)));
+
+		Assert.True(Integration.EnabledLeaderboards());
+		Integration.ShowLeaderboard(Campaign.FirstCampaign, 3);
+		Assert.Equal("FirstCampaign_3", PlayGamesSdk.shownLeaderboard);
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // Stands in for the game's server: the lobby list and every request of the game's Server client,
 // answered from its own state (accounts made by auth, wins reported, friends synced, saves
-// uploaded) and its data file of special events and custom prices.
+// uploaded and handed back) and its data file of special events and custom prices.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -172,6 +172,8 @@ public class GameServerHost
 				account.save = (string)request["save"];
 				account.hash = (string)request["hash"];
 				return Ok();
+			case "GetSaveRequest":
+				return Save(account);
 			default:
 				return Error("UnknownRequest " + type);
 		}
@@ -235,6 +237,22 @@ public class GameServerHost
 		account.wins[campaign].TryGetValue(level, out old);
 		old = old ?? new int[2];
 		account.wins[campaign][level] = new[] { Math.Max(old[0], (int)request["scores"]), Math.Max(old[1], (int)request["stars"]) };
+	}
+
+	/// <summary>
+	/// The save and hash last uploaded for the account; none before its first upload.
+	/// </summary>
+	private static JsonData Save(Account account)
+	{
+		JsonData answer = Object();
+		answer["_t"] = "GetSaveResponse";
+		if (account.save != null)
+		{
+			answer["save"] = account.save;
+			answer["hash"] = account.hash;
+		}
+
+		return answer;
 	}
 
 	private static JsonData Stars(Account account)

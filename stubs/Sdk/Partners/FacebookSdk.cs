@@ -1,13 +1,15 @@
-// Stands in for the Facebook SDK's login, as FacebookPlugin calls it: there is no Facebook account here.
+// Stands in for the Facebook SDK's login, as FacebookPlugin calls it: no Facebook account is there unless a test gives one.
 using System;
 
 public static class FacebookSdk
 {
 	/// <summary>
-	/// Calls back with the account's id; null, as no account is signed in.
+	/// The signed-in account's id; null, no account. Only a test's own call may set it.
 	/// </summary>
+	public static string account;
+
 	public static void LogIn(Action<string> onDone)
 	{
-		onDone(null);
+		onDone(account);
 	}
 }
