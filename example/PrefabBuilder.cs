@@ -9,8 +9,7 @@ using UnityEngine;
 /// Builds popup prefabs as a scene would hold them: the popup component on its object, and a child
 /// object for each public field that holds a component or GameObject (the components' own such
 /// fields filled the same way), a blank placeholder for each Sprite or Texture2D, three for a list
-/// of them. Prefabs wait under an inactive holder,
-/// so only their copies wake up.
+/// of them. Prefabs wait under an inactive holder, so only their copies wake up.
 /// </summary>
 public static class PrefabBuilder
 {

@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the popup test screen as its scene holds it: a UI root with the PopupsTest object, its
-/// button template (a label, "Version" and a hidden "NoAutoFocus") and its right panel, and one prefab config
-/// with a prefab of every popup class of the game.
+/// button template (a label, "Version" and a hidden "NoAutoFocus") and its right panel, and one
+/// prefab config with a prefab of every popup class of the game.
 /// </summary>
 public static class SceneBuilder
 {

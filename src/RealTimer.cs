@@ -1,5 +1,6 @@
 /// <summary>
-/// The auth timeout's countdown: a DateTimeTimer on the wall clock, so it runs on however fast frames go.
+/// The auth timeout's countdown: a DateTimeTimer on the wall clock, so it runs on however fast
+/// frames go.
 /// </summary>
 class RealTimer : DateTimeTimer
 {

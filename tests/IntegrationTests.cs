@@ -201,8 +201,9 @@ public class IntegrationTests : IDisposable
 		PlayGamesSdk.account = "g-player";
 		Action<string, string, Action, Action> dialog = null;
 		string[] shown = null;
+		string user = null;
 		IntegrationCallbacks.ShowMergeDialog = (local, account, merge, reject) => { shown = new[] { local, account }; dialog(local, account, merge, reject); };
-		IntegrationCallbacks.UpdateMergeDialog = id => shown[0] = id;
+		IntegrationCallbacks.UpdateMergeDialog = id => user = id;
 		Action<int> login = levels =>
 		{
 			StoreSaveWithLevels(levels);
@@ -221,7 +222,8 @@ public class IntegrationTests : IDisposable
 		dialog = (local, account, merge, reject) => merge();
 		login(1);
 		TestLoop.RunUntil(() => shown != null);
-		Assert.Equal("g-player", shown[0]);
+		Assert.Equal("g-player", user);
+		Assert.EndsWith(";1", shown[0]);
 		Assert.EndsWith(";3", shown[1]);
 		Assert.Equal(3, ProgressLogic.GetTotalCompletedLevelsCount(Saves.LoadSave(false)));
 
