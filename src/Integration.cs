@@ -582,6 +582,8 @@ public class Integration : MonoBehaviour
 				}
 
 				The.paymentService = instance.gameObject.AddComponent<KakaoPaymentServiceUnity>();
+				((KakaoPaymentServiceUnity) The.paymentService).localProgress = localProgress_kakao;
+				((KakaoPaymentServiceUnity) The.paymentService).localHash = localHash_kakao;
 				((KakaoPaymentServiceUnity) The.paymentService).SetPaymentService(paymentServiceKakao);
 				The.paymentService.Init(null);
 				break;
@@ -595,6 +597,8 @@ public class Integration : MonoBehaviour
 				}
 
 				The.paymentService = instance.gameObject.AddComponent<AmazonPaymentService>();
+				((AmazonPaymentService) The.paymentService).localProgress = localProgress_amazon;
+				((AmazonPaymentService) The.paymentService).localHash = localHash_amazon;
 				((AmazonPaymentService) The.paymentService).SetPaymentService(paymentServiceAmazon);
 				The.paymentService.Init(null);
 				break;

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Sets up the campaign save once auth has ended: the save is loaded (or made) and the game is
 /// told it is ready, which starts the ping loop. As soon as the player is logged in, a stored save
-/// goes to the server; a new default one never overwrites the server's copy, which comes back as
-/// the player's save when the account holds one.
+/// goes to the server, unless a partner login deals with it; a new default one never overwrites the
+/// server's copy, which comes back as the player's save when the account holds one.
 /// </summary>
 public class OnlineSaves : MonoBehaviour
 {
@@ -31,9 +31,15 @@ public class OnlineSaves : MonoBehaviour
 			yield return null;
 		}
 
+		// A remembered partner login still held here has met the account's save in the partner
+		// session.
 		if (stored)
 		{
-			Saves.SaveProgressToServer();
+			if (!Auth.HasLogedInWithPartner())
+			{
+				Saves.SaveProgressToServer();
+			}
+
 			yield break;
 		}
 

@@ -66,7 +66,7 @@ public class IntegrationTests : IDisposable
 		IntegrationCallbacks.OnLoadFromBackup = loadFromBackup;
 		IntegrationCallbacks.ShowMergeDialog = null;
 		IntegrationCallbacks.UpdateMergeDialog = null;
-		PlayGamesSdk.account = null;
+		PlayGamesSdk.account = KakaoSdk.account = AmazonSdk.account = null;
 	}
 
 	void Log(string text, string stack, LogType type)
@@ -202,25 +202,26 @@ public class IntegrationTests : IDisposable
 		Action<string, string, Action, Action> dialog = null;
 		string[] shown = null;
 		string user = null;
-		IntegrationCallbacks.ShowMergeDialog = (local, account, merge, reject) => { shown = new[] { local, account }; dialog(local, account, merge, reject); };
+		Action<string, string, Action, Action> ask = (local, account, merge, reject) => { shown = new[] { local, account }; dialog(local, account, merge, reject); };
+		IntegrationCallbacks.ShowMergeDialog = ask;
 		IntegrationCallbacks.UpdateMergeDialog = id => user = id;
-		Action<int> login = levels =>
+		Action<int, PartnerKind> login = (levels, partner) =>
 		{
 			StoreSaveWithLevels(levels);
 			Auth.currentAuth = null;
 			shown = null;
-			Integration.SwitchPaymentSystem(PartnerKind.GooglePlus);
+			Integration.SwitchPaymentSystem(partner);
 			TestLoop.RunUntil(Auth.IsAuthorized);
 		};
 
 		// An account with no save takes the local one.
-		login(3);
+		login(3, PartnerKind.GooglePlus);
 		TestLoop.RunUntil(() => LevelsOnTheServer() == 3);
 		Assert.Null(shown);
 
 		// Another save: the merge request takes the account's.
 		dialog = (local, account, merge, reject) => merge();
-		login(1);
+		login(1, PartnerKind.GooglePlus);
 		TestLoop.RunUntil(() => shown != null);
 		Assert.Equal("g-player", user);
 		Assert.EndsWith(";1", shown[0]);
@@ -229,19 +230,41 @@ public class IntegrationTests : IDisposable
 
 		// The reject sends the local one to the account.
 		dialog = (local, account, merge, reject) => reject();
-		login(4);
+		login(4, PartnerKind.GooglePlus);
 		TestLoop.RunUntil(() => LevelsOnTheServer() == 4);
 		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(The.progress));
 
 		// Without a dialog the better save is kept.
 		IntegrationCallbacks.ShowMergeDialog = null;
-		login(2);
+		login(2, PartnerKind.GooglePlus);
 		TestLoop.RunUntil(() => ProgressLogic.GetTotalCompletedLevelsCount(The.progress) == 4);
 		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(Saves.LoadSave(false)));
 
 		Assert.True(Integration.EnabledLeaderboards());
 		Integration.ShowLeaderboard(Campaign.FirstCampaign, 3);
 		Assert.Equal("FirstCampaign_3", PlayGamesSdk.shownLeaderboard);
+
+		// A start with the login remembered offers the account's save, which the older local one
+		// never overwrites.
+		StoreSaveWithLevels(1);
+		Integration.Deactivate();
+		EngineLoop.Reset();
+		IntegrationCallbacks.ShowMergeDialog = ask;
+		dialog = (local, account, merge, reject) => merge();
+		StartAndLogIn();
+		TestLoop.RunUntil(() => shown != null);
+		Assert.EndsWith(";1", shown[0]);
+		Assert.Equal(4, ProgressLogic.GetTotalCompletedLevelsCount(The.progress));
+		Assert.Equal(4, LevelsOnTheServer());
+
+		// Kakao and Amazon accounts with no save take the local one.
+		KakaoSdk.account = "k-player";
+		AmazonSdk.account = "a-player";
+		foreach (PartnerKind partner in new[] { PartnerKind.Kakao, PartnerKind.Amazon })
+		{
+			login(2, partner);
+			TestLoop.RunUntil(() => LevelsOnTheServer() == 2);
+		}
 	}
 
 	[Fact]
