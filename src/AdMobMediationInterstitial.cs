@@ -11,6 +11,7 @@ using ChartboostSDK;
 class AdMobMediationInterstitial : AbstractAdsProvider {
 
     private InterstitialAd ad;
+    private OnAdFinished onFinishedCallback;
 
     public AdMobMediationInterstitial()
     {
@@ -31,6 +32,12 @@ class AdMobMediationInterstitial : AbstractAdsProvider {
             .Build ());
         ad.OnAdLoaded += (object sender, EventArgs args) => {
             Debug.Log("Ad loaded:" + args + " sender:"+sender);
+        };
+        // The caller of the last Show hears once that the ad has closed.
+        ad.OnAdClosed += (object sender, EventArgs args) => {
+            if (onFinishedCallback != null)
+                onFinishedCallback(true);
+            onFinishedCallback = null;
         };
     }
 
@@ -67,6 +74,7 @@ class AdMobMediationInterstitial : AbstractAdsProvider {
 
     public override void Show(UnityAdManager manager, VideoAdsPlace place, OnAdFinished onFinished)
     {
+        onFinishedCallback = onFinished;
         ad.Show ();
     }
 }

@@ -34,11 +34,12 @@ class AdmobAdsProvider : AbstractAdsProvider {
     //AdProviders
     // Called when the user has been rewarded.
     rewardBasedVideo.OnAdRewarded += (object sender, GoogleMobileAds.Api.Reward reward) => {
-      // The next video starts loading before the caller hears the result. The callback stays null
-      // until Show has run once.
+      // The next video starts loading before the caller hears the result. The callback is null
+      // until Show runs, and again once it has reported.
       LoadAdRequest();
       if (onFinishedCallback != null)
         onFinishedCallback(true);
+      onFinishedCallback = null;
     };
 
     // Called when an ad request failed to load.
@@ -47,6 +48,14 @@ class AdmobAdsProvider : AbstractAdsProvider {
       LoadAdRequest();
       if (onFinishedCallback != null)
         onFinishedCallback(false);
+      onFinishedCallback = null;
+    };
+
+    // Called when the video is closed; one closed before the reward reports false.
+    rewardBasedVideo.OnAdClosed += (object sender, EventArgs args) => {
+      if (onFinishedCallback != null)
+        onFinishedCallback(false);
+      onFinishedCallback = null;
     };
     LoadAdRequest();
   }

@@ -81,11 +81,10 @@ public class BuyStarsPopup : IngamePopup {
 	
 	void InitButtons(Action action = null) {
 		UIEventListener.Get(exchangeButton).onClick = delegate(GameObject go) {
-			// The stars conversion uses the "GotGold" message and the gold icon.
 			if (Integration.ConvertRubiesToStars(rubiesExchange)) {
 				if (onConvert == null) {
-					string message = string.Format(Localization.Get("GotGold"), rubiesExchange * The.rubySetup.RubiesToGoldRatio);
-					SmallItemPopup.ShowPopup(IconsHelper.Get(Icons.Gold, IconSize.Normal), message, delegate { 
+					string message = string.Format(Localization.Get("GotStars"), rubiesExchange / The.rubySetup.StarToRubyRatio);
+					SmallItemPopup.ShowPopup(IconsHelper.Get(Icons.Star, IconSize.Normal), message, delegate { 
 						Close();
 						if (action != null) {
 							action();

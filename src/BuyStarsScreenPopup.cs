@@ -72,9 +72,8 @@ public class BuyStarsScreenPopup : IngamePopup {
 			Transform buttonLabel = priceButton.FindChild("ButtonLabel");
 			buttonLabel.GetComponent<UILabel>().text = pack.Value + " [ruby]";
 			
-			// Steps by 2, so only even-indexed buttons and exchange rates are filled.
-			// StarsExchangeRates must cover every even index below buyGold.Count.
-			counter++;counter++;
+			// StarsExchangeRates must cover every index below buyGold.Count.
+			counter++;
         }
 		if (Application.isPlaying || !Application.isEditor) {
 			UIEventListener.Get(animButton).onClick = delegate {
@@ -133,8 +132,7 @@ public class BuyStarsScreenPopup : IngamePopup {
 			UIEventListener.Get(button).onClick = delegate {
 				BuyStarsForRubies(starsKey);
 			};
-			// Steps by 2 to match ManualStart, so odd-indexed buttons get no click handler.
-			btnIt++;btnIt++;
+			btnIt++;
 		}
 	}
 

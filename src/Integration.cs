@@ -410,9 +410,11 @@ public class Integration : MonoBehaviour
 
 		string currentVersion = The.config.Version;
 
-		// This is an ordinal string compare, not a numeric one; for example "1.10" sorts before
-		// "1.9", so a two-digit part can be taken as older.
-		int status = latestVersion.CompareTo(currentVersion);
+		// Numeric versions compare part by part, so "1.10" is newer than "1.9"; others compare as
+		// ordinal strings.
+		System.Version latest, current;
+		int status = System.Version.TryParse(latestVersion, out latest) && System.Version.TryParse(currentVersion, out current)
+			? latest.CompareTo(current) : latestVersion.CompareTo(currentVersion);
 		if (status == 0)
 		{
 			Debug.Log("You have latest version: " + latestVersion);
@@ -511,6 +513,7 @@ public class Integration : MonoBehaviour
 			List<CustomPrice> prices = WWWRequestEncoder.DecodeResponseArray(request1, item => (CustomPrice)CustomPrice.DeserializeJson(item));
 			if (prices != null)
 			{
+				customPrices.Clear();
 				foreach (CustomPrice price in prices)
 				{
 					if (price.Expired())
@@ -518,8 +521,6 @@ public class Integration : MonoBehaviour
 						continue;
 					}
 
-					// Added to a static list that is never cleared, so every run of this method
-					// adds again.
 					customPrices.Add(price);
 					Debug.Log("Custom price added: " + price.originProductId + " -> " + price.targetProductId);
 				}
@@ -842,10 +843,10 @@ public class Integration : MonoBehaviour
 
 	public static bool ConvertRubiesToStars(int rubyCount)
 	{
+		// Only whole stars are bought: with a ratio of 10, 25 rubies buy 2 stars for 20 rubies.
+		rubyCount -= rubyCount % The.rubySetup.StarToRubyRatio;
 		if (rubyCount > 0 && Wealth.Consume(WealthType.RUBIES, rubyCount, TransactionType.PurchaseStars))
 		{
-			// Integer division: with a ratio of 10, 25 rubies give 2 stars and the other 5 rubies
-			// are consumed without a star.
 			ProgressLogic.AssignBoughtStars(rubyCount / The.rubySetup.StarToRubyRatio);
 			Saves.SaveProgressToServer ();
 			return true;
@@ -891,7 +892,7 @@ public class Integration : MonoBehaviour
 			{
 				Debug.Log("Sync my friends done: " + request.ResponseText());
 				GetFriendsResponse responseFriends = WWWRequestEncoder.DecodeResponse(request, GetFriendsResponse.Deserialize);
-				if (responseFriends.friends != null)
+				if (responseFriends != null && responseFriends.friends != null)
 				{
 					Friends.UpdateFriends(responseFriends.friends);
 				}

@@ -138,6 +138,9 @@ public class InviteFriendsPopup : IngamePopup
     internal void SetFriends(List<FriendInfo> newfriendList)
     {
         friendList = newfriendList;
+        // A reused popup drops the buttons and checks of its last showing.
+        foreach (FriendButton button in friendButtonsList) Destroy(button.gameObject);
+        checkedFriends.Clear();
         friendButtonsList = new List<FriendButton>();
 
         int count = 0;

@@ -35,6 +35,9 @@ public class LevelUnlockFitsPopup : IngamePopup
             Debug.LogWarning("friendListPanel not set");
             return;
         }
+        // A reused popup drops the rows of its last showing.
+        foreach (FriendScore old in friendScores) Destroy(old.gameObject);
+        friendScores.Clear();
         // The template is hidden and cloned for each friend.
         NGUITools.SetActive(friendScorePrefab.gameObject, false);
         var count = 0;

@@ -24,7 +24,7 @@ public class LevelUnlockPopup : IngamePopup
     private void UpdateRubiesAndFriends()
     {
         UnlockState state = ProgressLogic.GetLevelUnlockState(currentLevelConfig);
-        if(state == UnlockState.RequirementsNotMet || state == UnlockState.RequirementsMet) SetTextes();
+        if(state == UnlockState.RequirementsNotMet || state == UnlockState.RequirementsMet || state == UnlockState.Locked) SetTextes();
         else ClosePopupAndRecheck();
     }
 

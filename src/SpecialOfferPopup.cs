@@ -96,9 +96,9 @@ public class SpecialOfferPopup : IngamePopup
         if (PopupExists())
         {
             var popup = PrefabLibrary.GetPreloadedPopup(typeof(SpecialOfferPopup)) as SpecialOfferPopup;
-            popup.InitTexture(image, getUpdatedTimer);
             popup.onClose = () => { showingWithTexture = false; if (onClose != null) onClose(); };
             showingWithTexture = true;
+            popup.InitTexture(image, getUpdatedTimer);
         }
         else
         {

@@ -280,13 +280,13 @@ public class UnityAdManager : MonoBehaviour {
   }
 
   private IEnumerator ShowAdWhenReadyCoroutine(VideoAdsPlace place, OnAdFinished onFinished) {
-    // This does not wait. If the provider is not ready it exits, and onFinished is never called.
+    // Waits frame by frame until the place's provider is ready, then shows the ad.
     if (!adsProviders.ContainsKey(place.ToString())) {
       yield break;
     }
     var adsProvider = adsProviders[place.ToString()];
-    if (!adsProvider.IsReady(place)) {
-      yield break;
+    while (!adsProvider.IsReady(place)) {
+      yield return null;
     }
     ShowAdInternal(place, onFinished);
   }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -190,7 +191,7 @@ public class AdsTests : IDisposable
 	}
 
 	[Fact]
-	public void AdMobInterstitialTakesItsUnitFromTheEventAndPlaysToItsEnd()
+	public void AdMobInterstitialsTakeTheirUnitFromTheEventAndPlayToTheirEnd()
 	{
 		VideoAdEvent e = Event(VideoAdsPlace.LoseLevelAuto, AdType.AdMobInterstitial);
 		e.data = "unit-from-event";
@@ -203,6 +204,10 @@ public class AdsTests : IDisposable
 			UnityAdManager.TryPreloadAd(new List<VideoAdsPlace> { VideoAdsPlace.LoseLevelAuto });
 			EngineLoop.Run(3);
 			Assert.True(Show(VideoAdsPlace.LoseLevelAuto));
+
+			Apply(Event(VideoAdsPlace.WinLevelAuto, AdType.AdMobMediationInterstitial));
+			EngineLoop.Run(2);
+			Assert.True(Show(VideoAdsPlace.WinLevelAuto));
 		}
 		finally
 		{
@@ -215,8 +220,28 @@ public class AdsTests : IDisposable
 	{
 		VideoAdEvent e = Apply(Event(VideoAdsPlace.BeforeLose, AdType.AdMobAds));
 		EngineLoop.Run(2);
-		Assert.True(Show(VideoAdsPlace.BeforeLose));
+		RewardBasedVideoAd.failToLoad = true;
+		try
+		{
+			Assert.True(Show(VideoAdsPlace.BeforeLose));
+		}
+		finally
+		{
+			RewardBasedVideoAd.failToLoad = false;
+		}
 		Assert.Equal(1, PlayerPrefs.GetInt("UnityAdsWithId" + e.id + "WatchedTimes"));
+
+		EngineLoop.Run(3);
+		RewardBasedVideoAd.closeEarly = true;
+		try
+		{
+			Assert.False(Show(VideoAdsPlace.BeforeLose));
+		}
+		finally
+		{
+			RewardBasedVideoAd.closeEarly = false;
+		}
+		Assert.Equal(2, PlayerPrefs.GetInt("UnityAdsWithId" + e.id + "WatchedTimes"));
 
 		List<string> log = new List<string>();
 		Application.LogCallback record = (text, trace, type) => log.Add(text);
@@ -257,16 +282,17 @@ public class AdsTests : IDisposable
 	}
 
 	[Fact]
-	public void ShowAdWhenReadyDoesNothingWhileTheProviderIsNotReady()
+	public void ShowAdWhenReadyWaitsWhileTheProviderIsNotReady()
 	{
 		VideoAdEvent e = Apply(Event(VideoAdsPlace.BeforeLose, AdType.UnityAds));
 		Apply(Event(VideoAdsPlace.WorldMapAndShop, AdType.UnityAds));
 		Assert.True(UnityAdManager.ShowAd(VideoAdsPlace.WorldMapAndShop, ok => { }));
 
-		bool called = false;
-		UnityAdManager.ShowAdWhenReady(VideoAdsPlace.BeforeLose, ok => called = true);
+		bool? called = null;
+		UnityAdManager.ShowAdWhenReady(VideoAdsPlace.BeforeLose, ok => called = ok);
+		Assert.Null(called);
 		EngineLoop.Run(3);
-		Assert.False(called);
-		Assert.Equal(0, PlayerPrefs.GetInt("UnityAdsWithId" + e.id + "WatchedTimes"));
+		Assert.True(called);
+		Assert.Equal(1, PlayerPrefs.GetInt("UnityAdsWithId" + e.id + "WatchedTimes"));
 	}
 }

@@ -153,11 +153,12 @@ public class PopupTests : IDisposable
 		List<GameObject> packs = Shown<BuyStarsScreenPopup>().buyGold;
 		Assert.Equal("9 [star]", packs[0].transform.FindChild("Money").GetComponent<UILabel>().text);
 		Assert.Equal("+1 [star]", packs[0].transform.FindChild("BonusButton/BonusLabel").GetComponent<UILabel>().text);
+		Assert.Equal("20 [star]", packs[1].transform.FindChild("Money").GetComponent<UILabel>().text);
 		Assert.Equal("35 [star]", packs[2].transform.FindChild("Money").GetComponent<UILabel>().text);
 		Click(packs[0]);
 		Assert.Equal(10, Wealth.Get(WealthType.RUBIES));
 		Assert.Equal("You got 10 stars!", Shown<SmallItemPopup>().PopupDescr.text);
-		Click(packs[2]);
+		Click(packs[1]);
 		Assert.NotNull(Shown<BuyScreenNew>());
 	}
 
@@ -252,6 +253,17 @@ public class PopupTests : IDisposable
 		EngineLoop.Run(2);
 		Click(Shown<InviteFriendsPopup>().CloseButton);
 		Assert.Null(Shown<InviteFriendsPopup>());
+
+		PopupManager.PreloadAllPopups();
+		InviteFriendsPopup.ShowPopup();
+		Friends.friends = Friends.friends.Skip(10).ToList();
+		InviteFriendsPopup.ShowPopup();
+		EngineLoop.Run(2);
+		popup = Shown<InviteFriendsPopup>();
+		Assert.Equal(2, popup.existingFriendsPanel.GetComponentsInChildren<FriendButton>().Length);
+		Click(popup.inviteAllButton);
+		Assert.Equal(11, The.progress.InvitedFriends.Count);
+		Assert.False(The.progress.InvitedFriends.ContainsKey("f1"));
 	}
 
 	[Fact]
@@ -264,6 +276,8 @@ public class PopupTests : IDisposable
 		}
 		LevelConfigAbstract level = The.campaigns.GetLevelByIndex(Campaign.FirstCampaign, 3, true);
 		int closed = 0;
+		PopupManager.PreloadAllPopups();
+		LevelUnlockFitsPopup.ShowPopup(level, () => closed++);
 		LevelUnlockFitsPopup.ShowPopup(level, () => closed++);
 		EngineLoop.Run(2);
 		LevelUnlockFitsPopup popup = Shown<LevelUnlockFitsPopup>();

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): a requested ad loads on the next frame;
-// shown, it plays to its end, the rewarded video paying its reward.
+// shown, it plays to its end and closes, the rewarded video paying its reward.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -92,19 +92,22 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd
 	{
+		/// <summary>
+		/// Set by a test: while it is on, loads fail (no fill).
+		/// </summary>
+		public static bool failToLoad;
+
+		/// <summary>
+		/// Set by a test: while it is on, the viewer closes a video before its end, so no reward is paid.
+		/// </summary>
+		public static bool closeEarly;
+
 		private static RewardBasedVideoAd instance;
 		private bool loaded;
 
 		public event EventHandler<Reward> OnAdRewarded;
-
-		/// <summary>
-		/// A load never fails here, so no handler is kept.
-		/// </summary>
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad
-		{
-			add { }
-			remove { }
-		}
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdClosed;
 
 		public static RewardBasedVideoAd Instance
 		{
@@ -121,7 +124,15 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
 			Debug.Log("AdMob rewarded video " + adUnitId + " loading");
-			SdkCallbacks.Post(() => loaded = true);
+			bool fail = failToLoad;
+			SdkCallbacks.Post(() =>
+			{
+				loaded = !fail;
+				if (fail && OnAdFailedToLoad != null)
+				{
+					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
+				}
+			});
 		}
 
 		public bool IsLoaded()
@@ -130,7 +141,8 @@ namespace GoogleMobileAds.Api
 		}
 
 		/// <summary>
-		/// The video plays to its end on the next frame and pays its reward; with none loaded nothing shows.
+		/// On the next frame the video plays to its end and pays its reward, or is closed early, and then
+		/// closes; with none loaded nothing shows.
 		/// </summary>
 		public void Show()
 		{
@@ -139,11 +151,16 @@ namespace GoogleMobileAds.Api
 				return;
 			}
 			loaded = false;
+			bool early = closeEarly;
 			SdkCallbacks.Post(() =>
 			{
-				if (OnAdRewarded != null)
+				if (!early && OnAdRewarded != null)
 				{
 					OnAdRewarded(this, new Reward());
+				}
+				if (OnAdClosed != null)
+				{
+					OnAdClosed(this, EventArgs.Empty);
 				}
 			});
 		}
