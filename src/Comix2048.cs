@@ -9,14 +9,14 @@ public class Comix2048 : ComixAbstract {
 	/// </summary>
 	protected override void StartLevelComix() {
 		Music.Play(music, false);
-		StartCoroutine(Star2048Comix());
+		StartCoroutine(Start2048Comix());
 	}
 	
 	/// <summary>
 	/// Every step is yielded, so each frame or bubble waits for the previous one to finish. Frame
 	/// indices run 0–7 and bubble indices 0–5 across all pages; they are not reset per page.
 	/// </summary>
-	private IEnumerator Star2048Comix() {
+	private IEnumerator Start2048Comix() {
 		yield return StartCoroutine(ShowPage(0, .6f));
 		
 		yield return StartCoroutine(ShowFrame(0, new Vector2(-2000, 775), false, 0, 1, .6f));

@@ -303,9 +303,9 @@ public class Integration : MonoBehaviour
 		if (Auth.IsAuthorized())
 		{
 			SpecialEventRequest request = SpecialEventRequest.CreateRequest(GlobalSetup.gameId);
-			Server.SendPostRequest(request, (request1) =>
+			Server.SendPostRequest(request, (req) =>
 			{
-				List<SpecialEvent> events = WWWRequestEncoder.DecodeResponseArray<SpecialEvent>(request1, null);
+				List<SpecialEvent> events = WWWRequestEncoder.DecodeResponseArray<SpecialEvent>(req, null);
 				if (events == null)
 				{
 					return;
@@ -329,9 +329,9 @@ public class Integration : MonoBehaviour
 		}
 		else
 		{
-			string url =
+			string eventsJson =
 				"[{\"_t\":\"VideoAdEvent\",\"id\":0,\"gameId\":\"cla\",\"eventType\":\"VIDEO_AD\",\"startFrom\":1444309477000,\"startTo\":1491051885000,\"args\":\"\",\"place\":\"BeforeLose\",\"filter\":\"every\",\"rewardType\":\"BOOSTER\",\"rewardName\":\"AddMoves\",\"rewardAmount\":0,\"cooldownSeconds\":10,\"adType\":\"UnityAds\",\"data\":null,\"limitPerDay\":300,\"limitAtOnce\":1,\"showPeriod\":0},{\"_t\":\"VideoAdEvent\",\"id\":3,\"gameId\":\"cla\",\"eventType\":\"VIDEO_AD\",\"startFrom\":1444309477000,\"startTo\":1491051885000,\"args\":null,\"place\":\"WorldMapAndShop\",\"filter\":\"every\",\"rewardType\":\"RUBIES\",\"rewardName\":null,\"rewardAmount\":5,\"cooldownSeconds\":600,\"adType\":\"UnityAds\",\"data\":null,\"limitPerDay\":15,\"limitAtOnce\":0,\"showPeriod\":0},{\"_t\":\"VideoAdEvent\",\"id\":146,\"gameId\":\"cla\",\"eventType\":\"VIDEO_AD\",\"startFrom\":1444309477000,\"startTo\":1491051885000,\"args\":null,\"place\":\"WinLevelAuto\",\"filter\":\"every\",\"rewardType\":\"RUBIES\",\"rewardName\":null,\"rewardAmount\":0,\"cooldownSeconds\":0,\"adType\":\"AdMobInterstitial\",\"data\":null,\"limitPerDay\":0,\"limitAtOnce\":0,\"showPeriod\":2},{\"_t\":\"VideoAdEvent\",\"id\":147,\"gameId\":\"cla\",\"eventType\":\"VIDEO_AD\",\"startFrom\":1444309477000,\"startTo\":1491051885000,\"args\":null,\"place\":\"LoseLevelAuto\",\"filter\":\"every\",\"rewardType\":\"RUBIES\",\"rewardName\":null,\"rewardAmount\":0,\"cooldownSeconds\":0,\"adType\":\"AdMobInterstitial\",\"data\":null,\"limitPerDay\":0,\"limitAtOnce\":0,\"showPeriod\":2}]";
-			JSONArray ar = JSONArray.Parse(url);
+			JSONArray ar = JSONArray.Parse(eventsJson);
 			
 			List<SpecialEvent> checkEvents = new List<SpecialEvent>();
 			foreach (JSONValue jsonValue in ar)
@@ -476,9 +476,9 @@ public class Integration : MonoBehaviour
 		string url = string.Format("{0}?{1}&version={2}&package={3}&device={4}", The.setup.LobbyServersUrl, UnityEngine.Random.Range(int.MinValue, int.MaxValue), The.config.Version, The.config.bundleID, GlobalSetup.deviceID);
 		Debug.Log("Fetching lobbies from url: " + url);
 		
-		WWW lobbies = new WWW(url);
-		yield return lobbies;
-		if (!string.IsNullOrEmpty(lobbies.error))
+		WWW www = new WWW(url);
+		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
 		{
 			Debug.LogWarning("Failed to fetch list of lobbies, using default: " + The.setup.LobbyServerAddress);
 			yield break;
@@ -486,14 +486,14 @@ public class Integration : MonoBehaviour
 
 		try
 		{
-		Hashtable jsonDecode = (Hashtable)JSON.JsonDecode(lobbies.text);
-		ArrayList lobies = (ArrayList)jsonDecode["s"];
+		Hashtable jsonDecode = (Hashtable)JSON.JsonDecode(www.text);
+		ArrayList lobbies = (ArrayList)jsonDecode["s"];
 		
-		if (lobies.Count > 0)
+		if (lobbies.Count > 0)
 		{
 			// Hashing the device ID gives each device the same lobby for as long as the list stays
 			// the same. Mathf.Abs is taken before the modulo so the index is never negative.
-			Hashtable lobby = (Hashtable) lobies[Mathf.Abs(Encryption.Sha1ToInt(GlobalSetup.deviceID))%lobies.Count];
+			Hashtable lobby = (Hashtable) lobbies[Mathf.Abs(Encryption.Sha1ToInt(GlobalSetup.deviceID))%lobbies.Count];
 			The.config.lobbyServerAddress = (string) lobby["url"];
 			Debug.Log("Used lobby:" + The.config.lobbyServerAddress);
 		}
@@ -508,9 +508,9 @@ public class Integration : MonoBehaviour
 	private void ProcessCustomPrices()
 	{
 		CustomPricesRequest request = CustomPricesRequest.CreateRequest(GlobalSetup.gameId);
-		Server.SendPostRequest(request, request1 =>
+		Server.SendPostRequest(request, req =>
 		{
-			List<CustomPrice> prices = WWWRequestEncoder.DecodeResponseArray(request1, item => (CustomPrice)CustomPrice.DeserializeJson(item));
+			List<CustomPrice> prices = WWWRequestEncoder.DecodeResponseArray(req, item => (CustomPrice)CustomPrice.DeserializeJson(item));
 			if (prices != null)
 			{
 				customPrices.Clear();

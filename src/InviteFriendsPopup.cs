@@ -249,8 +249,8 @@ public class InviteFriendsPopup : IngamePopup
         newButton.CheckboxCheck(checkedFriends);
 
         // Adding the drag component lets a drag that starts on a button scroll the list.
-        UIDragScrollView scrollViewSpring = newButton.gameObject.AddComponent<UIDragScrollView>();
-        scrollViewSpring.scrollView = scrollView;
+        UIDragScrollView dragScrollView = newButton.gameObject.AddComponent<UIDragScrollView>();
+        dragScrollView.scrollView = scrollView;
 
         friendButtonsList.Add(newButton);
     }

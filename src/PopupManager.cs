@@ -256,14 +256,14 @@ public class PopupManager : MonoBehaviour
         deprecatedPopups.Add(typeof(PaymentErrorPopup), "Outdated popup");
 
 
-        foreach (Type ptbf in PopupsToBeFound)
+        foreach (Type popupToBeFound in PopupsToBeFound)
         {
             bool found = false;
             foreach (IngamePopup popup in Popups)
             {
                 if (popup == null)
                     continue;
-                if (popup.GetType() == ptbf)
+                if (popup.GetType() == popupToBeFound)
                 {
                     found = true;
                     break;
@@ -272,7 +272,7 @@ public class PopupManager : MonoBehaviour
 
             if (!found)
             {
-                integrityCheckError += " Popup not found:" + ptbf + "\r\n";
+                integrityCheckError += " Popup not found:" + popupToBeFound + "\r\n";
             }
         }
 

@@ -130,9 +130,9 @@ public static class PrefabLibrary
 	{
 		dialogFaces.Clear();
 
-		foreach (Dictionary<MonsterKind, MonsterTextureAlternative> i in versusImages)
+		foreach (Dictionary<MonsterKind, MonsterTextureAlternative> table in versusImages)
 		{
-			i.Clear();
+			table.Clear();
 		}
 	}
 

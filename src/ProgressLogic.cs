@@ -507,10 +507,10 @@ public static class ProgressLogic
 			Debug.LogError("Trying to get started state for null level!");
 			return false;
 		}
-		LevelProgress typed;
-		if (GetCampaignProgress(level.Campaign).levelProgress.TryGetValue(level.Index, out typed))
+		LevelProgress levelProgress;
+		if (GetCampaignProgress(level.Campaign).levelProgress.TryGetValue(level.Index, out levelProgress))
 		{
-			return IsStarted(typed);
+			return IsStarted(levelProgress);
 		}
 		return false;
 	}
@@ -856,7 +856,7 @@ public static class ProgressLogic
 
 	public static void AssignBoughtStars(int amount)
 	{
-		int i = AssignStars(amount);
+		int leftover = AssignStars(amount);
 
 		var campaign = GetMaxUnlockedCampaign();
 		if (!StarsBought.ContainsKey(campaign))
@@ -865,7 +865,7 @@ public static class ProgressLogic
 			Debug.Log("Stars bought not found for campaign:" + campaign);
 		}
 
-		StarsBought[campaign] += i;
+		StarsBought[campaign] += leftover;
 		GuiBase.UpdateResourceListeners(ResourceType.Star, "AssignBoughtStars");
 		GuiBase.UpdateResourceListeners(ResourceType.Campaigns, "AssignBoughtStarsToCampaign");
 	}

@@ -44,7 +44,7 @@ public class ReportBugPopup : IngamePopup
 
     private static void SendMail()
     {
-        var s0 = The.config.bundleID;
+        var subject = The.config.bundleID;
         var body =  "Game: " + The.config.gameId 
                           + "\nVersion: " + The.config.Version
                           + "\nDevice: " + SystemInfo.deviceModel
@@ -56,11 +56,11 @@ public class ReportBugPopup : IngamePopup
         {
             // On iPhone the subject and body are URL-escaped, and + is replaced with %20 so spaces
             // do not show up as plus signs in the mail app.
-            s0 = WWW.EscapeURL(s0).Replace("+","%20");
+            subject = WWW.EscapeURL(subject).Replace("+","%20");
             body = WWW.EscapeURL(body).Replace("+","%20");
         }
         
-        Application.OpenURL(string.Format("mailto:support@game-studio.example?subject={0}&body={1}",s0, body));
+        Application.OpenURL(string.Format("mailto:support@game-studio.example?subject={0}&body={1}",subject, body));
     }
 
     /// <summary>

@@ -14,12 +14,12 @@ public class SpecialOfferViewRewards : SpecialOfferView {
 	/// Returns the sprite of the first entry whose reward type matches, or null when the list is
 	/// null or has no match.
 	/// </summary>
-	private Sprite GetImageForPurchaseKind(RewardType RewardType) {
+	private Sprite GetImageForRewardType(RewardType rewardType) {
 		if (rewardImages == null) {
 			return null;
 		}
 		foreach (RewardTypeTextureEntry item in rewardImages) {
-			if (item.rewardType == RewardType) {
+			if (item.rewardType == rewardType) {
 				return item.image;
 			}
 		}
@@ -42,7 +42,7 @@ public class SpecialOfferViewRewards : SpecialOfferView {
 
 		int i = 0;
 		while (i < popup.rewardPanels.Count) {
-			OfferRewardEntry reward = popup.rewardPanels[i];
+			OfferRewardEntry panel = popup.rewardPanels[i];
 			if (rewardIt >= rewardCount) {
 				HidePanels(popup.rewardPanels[i]);
 				i++;
@@ -50,27 +50,27 @@ public class SpecialOfferViewRewards : SpecialOfferView {
 			}
 			// rewardIt moves on with each reward, so a reward with no sprite is used up while the
 			// panel index stays the same.
-			Reward data = activeOffer.rewards[rewardIt];
+			Reward reward = activeOffer.rewards[rewardIt];
 			rewardIt++;
-			Sprite sprite = GetImageForPurchaseKind(data.rewardType);
+			Sprite sprite = GetImageForRewardType(reward.rewardType);
 			// i is not advanced here, so the same panel takes the next reward.
 			if (sprite == null) {
 				continue;
 			}
 
 			// Image
-			if (reward.rewardImage != null) {
-				UI2DSprite image = reward.rewardImage.GetComponent<UI2DSprite>();
+			if (panel.rewardImage != null) {
+				UI2DSprite image = panel.rewardImage.GetComponent<UI2DSprite>();
 				if (image != null) {
 					image.sprite2D = sprite;
 				}
 			}
 
 			// Description
-			if (reward.rewardCounter != null) {
-				UILabel counter = reward.rewardCounter.GetComponent<UILabel>();
+			if (panel.rewardCounter != null) {
+				UILabel counter = panel.rewardCounter.GetComponent<UILabel>();
 				if (counter != null) {
-					counter.text = RewardHelper.GetRewardAmount(data.rewardType, data.amount);
+					counter.text = RewardHelper.GetRewardAmount(reward.rewardType, reward.amount);
 				}
 			}
 			i++;

@@ -10,7 +10,7 @@ public class WaitingRubyPopup : IngamePopup
 	/// <summary>
 	/// Records the ruby count as a baseline for UpdateResources.
 	/// </summary>
-	public void SetRubies(int get) { rubyCount = get; }
+	public void SetRubies(int rubies) { rubyCount = rubies; }
 	
 	protected override void ManualAwake() {
 		UnityEngine.Debug.LogError("WaitingRubyPopup is used without editing? Ask Halvorsen!");
