@@ -76,8 +76,7 @@ class AdmobAdsProvider : AbstractAdsProvider {
   }
 
   public override bool IsReady(VideoAdsPlace place) {
-    bool res = rewardBasedVideo.IsLoaded();
-    return res;
+    return rewardBasedVideo.IsLoaded();
   }
   
   public override bool IsShowing() {

@@ -336,9 +336,7 @@ public class Integration : MonoBehaviour
 			List<SpecialEvent> checkEvents = new List<SpecialEvent>();
 			foreach (JSONValue jsonValue in ar)
 			{
-				string s = jsonValue.ToString();
-
-				Debug.Log("Event:" + s);
+				Debug.Log("Event:" + jsonValue.ToString());
 				SpecialEvent specialEvent = (SpecialEvent)JsonObject.Deserialize(jsonValue.ToString());
 				checkEvents.Add(specialEvent);
 				ApplySpecialEvent(specialEvent);//ignore expiration

@@ -191,8 +191,7 @@ public class PopupsTest : MonoBehaviour
 			NGUITools.SetActiveSelf(newButton.gameObject, true);
             buttonList.Add(t, newButton);
 
-			string labelText = pair.Key.ToString();
-			newButton.GetComponentInChildren<UILabel>().text = labelText;
+			newButton.GetComponentInChildren<UILabel>().text = pair.Key.ToString();
             // A local copy is taken so the lambda does not depend on the loop variable.
             Action action1 = pair.Value;
             EventDelegate.Set(newButton.onClick, () => { action1(); });

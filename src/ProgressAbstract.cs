@@ -58,8 +58,7 @@ public abstract class ProgressAbstract
 	{
 		if (RewardStatus.ContainsKey(bonusKind))
 		{
-			RewardsStatus rs = RewardStatus[bonusKind];
-			return rs;
+			return RewardStatus[bonusKind];
 		}
 
 	    UnityEngine.Debug.Log("No reward state for " + bonusKind);

@@ -223,8 +223,7 @@ public static class ProgressLogic
 	public static int GetStars(LevelConfigAbstract level)
 	{
 		float score = GetLevelScores(level.Campaign, level.Index);
-		var stars = GetStars(level, score);
-		return stars;
+		return GetStars(level, score);
 	}
 
 	/// <summary>
@@ -480,9 +479,7 @@ public static class ProgressLogic
 			Debug.LogError("Trying to get completed state for null level!");
 			return false;
 		}
-		Campaign campaign = level.Campaign;
-		int levelIndex = level.Index;
-		return IsLevelCompleted(campaign, levelIndex);
+		return IsLevelCompleted(level.Campaign, level.Index);
 	}
 
 	public static bool IsLevelCompleted(CampaignLevelIndex campaignLevelIndex)
@@ -660,14 +657,12 @@ public static class ProgressLogic
 
 	public static bool IsCampaignRequirementsNotMet(Campaign campaign)
 	{
-		UnlockState campaignUnlockState = GetCampaignUnlockState(campaign);
-		return campaignUnlockState == UnlockState.RequirementsNotMet;
+		return GetCampaignUnlockState(campaign) == UnlockState.RequirementsNotMet;
     }
     
 	public static bool IsCampaignUnlocked(Campaign campaign)
 	{
-		UnlockState unlockState = GetCampaignUnlockState(campaign);
-		return unlockState == UnlockState.Unlocked;
+		return GetCampaignUnlockState(campaign) == UnlockState.Unlocked;
 	}
 
 	/// <summary>
@@ -1206,7 +1201,7 @@ public static class ProgressLogic
 	public static void SetupDefaultSave(ProgressAbstract progress)
 	{
 		ProgressAbstract prevProgress = The.progress;
-		progress.SaveVersion = 2;
+		progress.SaveVersion = ProgressAbstract.CurrentSaveFormat;
 		The.progress = progress;
 		UnlockLevel(Campaign.FirstCampaign, 1);
 
